@@ -1,0 +1,17 @@
+using System;
+
+namespace PribeDex
+{
+    /// <summary>
+    /// Receives progress events and the current progress ratio.
+    /// </summary>
+    public interface IProgress
+    {
+        void Evn(Guid id, params object[] prm);
+
+        /// <summary>
+        /// РЎРєРѕР»СЊРєРѕ РїСЂРѕРґРІРёРЅСѓР»СЃСЏ
+        /// </summary>
+        double Ratio { get; set; }
+    }
+}

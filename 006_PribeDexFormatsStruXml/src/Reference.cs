@@ -1,0 +1,10 @@
+namespace PribeDex.Formats.StruXml
+{
+    /// <summary>
+    /// Wrapper for a referenced entity; it adds nothing to Entity.
+    /// </summary>
+    public class Reference : Entity
+    {
+        public Reference(DObject other) : base(other) { }
+    }
+}
