@@ -212,7 +212,7 @@ namespace PribeDex
 		/// <summary>
 		/// Stored upper-case, so Guid values compare equal as text regardless of input casing.
 		/// </summary>
-		public static explicit operator DObject(Guid value) { return NewValueAssignmentObject(value.ToString().ToUpper()); }
+		public static implicit operator DObject(Guid value) { return NewValueAssignmentObject(value.ToString().ToUpper()); }
 
 		#endregion Primitive Type Conversions
 

@@ -330,6 +330,10 @@ namespace PribeDex
                     }
                     reader.MoveToElement();
                   }
+                  // A self-closing element gives no EndElement node, so it ends here.
+                  if (reader.IsEmptyElement) {
+                    XmlReadAdmin.EndElement();
+                  }
                 }
 
                 break;
@@ -338,8 +342,6 @@ namespace PribeDex
                 XmlReadAdmin.SetValue(reader.Value);
                 break;
 
-              // Self-closing elements produce no EndElement node, so their pushed entry is never
-              // popped and later elements attach to it.
               case XmlNodeType.EndElement:
                 XmlReadAdmin.EndElement();
                 break;

@@ -7,7 +7,7 @@ namespace PribeDex
 {
 	public class MemoryRepository : IRepository
 	{
-		private Guid id;
+		private Guid id = Guid.NewGuid();
 		public Guid Id { get { return id; } }
 
 		class ObjectData
