@@ -2,7 +2,6 @@ namespace PribeDex.Tekla
 {
     using System.Collections.Generic;
     using global::Tekla.Structures;
-    using global::Tekla.Structures.Model.Position;
 
     using M = Model;
     using MP = Model.Position;

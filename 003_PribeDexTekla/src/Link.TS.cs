@@ -5,12 +5,13 @@ using System.Text;
 using Tek = Tekla.Structures;
 using TeklaModel = Tekla.Structures.Model;
 using Catalogs = Tekla.Structures.Catalogs;
-using Geometry = Tekla.Structures.Geometry3d;
 using DObject = PribeDex.DObject;
 using ModelObject = PribeDex.Tekla.Model.ModelObject;
 
 namespace PribeDex.Tekla
 {
+   using Geometry = global::Tekla.Structures.Geometry3d;
+
    public class Link : ILink
    {
       public static readonly Guid teklaNotInstalledEvent = new Guid( "{367D8C7A-92EC-42ED-9C0C-06BC5F4398CB}" );
@@ -58,6 +59,9 @@ namespace PribeDex.Tekla
             while( teklaProfiles.MoveNext() )
             {
                var profile = teklaProfiles.Current;
+               var item = new Catalogs.LibraryProfileItem( repository );
+               Transfer( profile, item );
+               profiles.Add( item );
             }
          }
          return profiles;
@@ -164,6 +168,58 @@ namespace PribeDex.Tekla
             err = true;
          }
          return !err;
+      }
+
+      /// <summary>
+      /// Inserts the grid and, when axes exist, one upright grid plane per axis, running from its
+      /// Origin towards its AxisX point, then commits. Returns false on the first failure or on any
+      /// exception.
+      /// </summary>
+      public bool CreateGrid( Model.Grid grid, IList<Model.GridPlane> gridPlanes, bool AxesExists )
+      {
+         try
+         {
+            CheckModel();
+            var teklaGrid = new TeklaModel.Grid();
+            teklaGrid.CoordinateX = grid.CoordinateX;
+            teklaGrid.CoordinateY = grid.CoordinateY;
+            teklaGrid.CoordinateZ = grid.CoordinateZ;
+            teklaGrid.LabelX = grid.LabelX;
+            teklaGrid.LabelY = grid.LabelY;
+            teklaGrid.LabelZ = grid.LabelZ;
+            teklaGrid.ExtensionLeftX = grid.ExtensionLeftX;
+            teklaGrid.ExtensionLeftY = grid.ExtensionLeftY;
+            teklaGrid.ExtensionLeftZ = grid.ExtensionLeftZ;
+            teklaGrid.ExtensionRightX = grid.ExtensionRightX;
+            teklaGrid.ExtensionRightY = grid.ExtensionRightY;
+            teklaGrid.ExtensionRightZ = grid.ExtensionRightZ;
+            if( !teklaGrid.Insert() )
+               return false;
+            if( AxesExists )
+            {
+               foreach( var plane in gridPlanes )
+               {
+                  var origin = plane.Origin;
+                  var end = plane.AxisX;
+                  var teklaPlane = new TeklaModel.GridPlane();
+                  teklaPlane.Father = teklaGrid;
+                  teklaPlane.Label = plane.Label;
+                  teklaPlane.Plane = new Geometry.Plane
+                  {
+                     Origin = new Geometry.Point( origin.X, origin.Y, origin.Z ),
+                     AxisX = new Geometry.Vector( end.X - origin.X, end.Y - origin.Y, end.Z - origin.Z ),
+                     AxisY = new Geometry.Vector( 0, 0, 1 )
+                  };
+                  if( !teklaPlane.Insert() )
+                     return false;
+               }
+            }
+         }
+         catch
+         {
+            return false;
+         }
+         return CommitModelChanges();
       }
 
       /// <summary>
@@ -378,7 +434,7 @@ namespace PribeDex.Tekla
       /// </summary>
       private TeklaModel.Part MakeTeklaPart( Model.Part part )
       {
-         if( part.ModelObjectType == Model.ModelObject.ModelObjectEnum.Beam )
+         if( part.ModelObjectType == Model.ModelObject.ModelObjectEnum.BEAM )
          {
             // The copy constructor is followed by an explicit copy of putUserDefInpParam, which
             // decides below whether name and class are overwritten.
@@ -396,7 +452,7 @@ namespace PribeDex.Tekla
             Transfer( beam, teklaBeam );
             return teklaBeam;
          }
-         if( part.ModelObjectType == Model.ModelObject.ModelObjectEnum.ContourPlate )
+         if( part.ModelObjectType == Model.ModelObject.ModelObjectEnum.CONTOURPLATE )
          {
             Model.ContourPlate contour = new Model.ContourPlate( part );
             contour.putUserDefInpParam = part.putUserDefInpParam;
@@ -528,7 +584,7 @@ namespace PribeDex.Tekla
 
       /// <summary>
       /// The interface type follows the runtime type of the model object; anything other than a
-      /// beam or contour plate becomes Undefined.
+      /// beam or contour plate becomes UNKNOWN.
       /// </summary>
       private void Transfer( TeklaModel.ModelObject from, ModelObject to )
       {
@@ -536,15 +592,15 @@ namespace PribeDex.Tekla
          to.Identifier.Guid = from.Identifier.GUID;
          if( from is TeklaModel.Beam )
          {
-            to.ModelObjectType = Model.ModelObject.ModelObjectEnum.Beam;
+            to.ModelObjectType = Model.ModelObject.ModelObjectEnum.BEAM;
             return;
          }
          if( from is TeklaModel.ContourPlate )
          {
-            to.ModelObjectType = Model.ModelObject.ModelObjectEnum.ContourPlate;
+            to.ModelObjectType = Model.ModelObject.ModelObjectEnum.CONTOURPLATE;
             return;
          }
-         to.ModelObjectType = Model.ModelObject.ModelObjectEnum.Undefined;
+         to.ModelObjectType = Model.ModelObject.ModelObjectEnum.UNKNOWN;
       }
 
       /// <summary>
@@ -587,63 +643,30 @@ namespace PribeDex.Tekla
       }
 
       /// <summary>
-      /// Unlisted values fall back to BEAM, so Undefined becomes a plain beam when written.
+      /// Both sides use the same names; an unlisted value becomes a plain beam when written.
       /// </summary>
       private TeklaModel.Beam.BeamTypeEnum Transfer( Model.Beam.TypeEnum type )
       {
-         switch( type )
-         {
-            case Model.Beam.TypeEnum.Beam:
-               return TeklaModel.Beam.BeamTypeEnum.BEAM;
-            case Model.Beam.TypeEnum.Column:
-               return TeklaModel.Beam.BeamTypeEnum.COLUMN;
-            case Model.Beam.TypeEnum.Pad:
-               return TeklaModel.Beam.BeamTypeEnum.STRIP_FOOTING;
-            case Model.Beam.TypeEnum.Pile:
-               return TeklaModel.Beam.BeamTypeEnum.PANEL;
-            case Model.Beam.TypeEnum.Slab:
-               return TeklaModel.Beam.BeamTypeEnum.SLAB;
-            default:
-               return TeklaModel.Beam.BeamTypeEnum.BEAM;
-         }
+         TeklaModel.Beam.BeamTypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : TeklaModel.Beam.BeamTypeEnum.BEAM;
       }
 
       /// <summary>
-      /// Unlisted model types read back as Undefined, which would be written back as BEAM.
+      /// Unlisted model types read back as UNKNOWN, which would be written back as BEAM.
       /// </summary>
       private Model.Beam.TypeEnum Transfer( TeklaModel.Beam.BeamTypeEnum type )
       {
-         switch( type )
-         {
-            case TeklaModel.Beam.BeamTypeEnum.BEAM:
-               return Model.Beam.TypeEnum.Beam;
-            case TeklaModel.Beam.BeamTypeEnum.COLUMN:
-               return Model.Beam.TypeEnum.Column;
-            case TeklaModel.Beam.BeamTypeEnum.STRIP_FOOTING:
-               return Model.Beam.TypeEnum.Pad;
-            case TeklaModel.Beam.BeamTypeEnum.PANEL:
-               return Model.Beam.TypeEnum.Pile;
-            case TeklaModel.Beam.BeamTypeEnum.SLAB:
-               return Model.Beam.TypeEnum.Slab;
-            default:
-               return Model.Beam.TypeEnum.Undefined;
-         }
+         Model.Beam.TypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : Model.Beam.TypeEnum.UNKNOWN;
       }
 
       /// <summary>
-      /// Plate types other than PLATE and SLAB read back as OUTER.
+      /// Plate types other than PLATE and SLAB read back as UNKNOWN.
       /// </summary>
       private Model.ContourPlate.TypeEnum Transfer( TeklaModel.ContourPlate.ContourPlateTypeEnum type )
       {
-         switch( type )
-         {
-            case TeklaModel.ContourPlate.ContourPlateTypeEnum.PLATE:
-               return Model.ContourPlate.TypeEnum.OUTER;
-            case TeklaModel.ContourPlate.ContourPlateTypeEnum.SLAB:
-               return Model.ContourPlate.TypeEnum.INNER;
-            default:
-               return Model.ContourPlate.TypeEnum.OUTER;
-         }
+         Model.ContourPlate.TypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : Model.ContourPlate.TypeEnum.UNKNOWN;
       }
 
       /// <summary>
@@ -651,80 +674,35 @@ namespace PribeDex.Tekla
       /// </summary>
       private TeklaModel.ContourPlate.ContourPlateTypeEnum Transfer( Model.ContourPlate.TypeEnum type )
       {
-         switch( type )
-         {
-            case Model.ContourPlate.TypeEnum.OUTER:
-               return TeklaModel.ContourPlate.ContourPlateTypeEnum.PLATE;
-            case Model.ContourPlate.TypeEnum.INNER:
-               return TeklaModel.ContourPlate.ContourPlateTypeEnum.SLAB;
-            default:
-               return TeklaModel.ContourPlate.ContourPlateTypeEnum.UNKNOWN;
-         }
+         TeklaModel.ContourPlate.ContourPlateTypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : TeklaModel.ContourPlate.ContourPlateTypeEnum.UNKNOWN;
       }
 
       /// <summary>
-      /// Each case here must stay the inverse of the matching case in the reverse mapping below, or
-      /// chamfers change type on a read and write round trip.
+      /// Both sides use the same names, so chamfers keep their type on a read and write round
+      /// trip; an unlisted value is written as CHAMFER_NONE.
       /// </summary>
       private TeklaModel.Chamfer.ChamferTypeEnum Transfer( Model.Chamfer.TypeEnum type )
       {
-         switch( type )
-         {
-            case Model.Chamfer.TypeEnum.CHAMFER_ROUNDING:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ARC;
-            case Model.Chamfer.TypeEnum.CHAMFER_RECT:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ARC_POINT;
-            case Model.Chamfer.TypeEnum.CHAMFER_ARC:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_LINE;
-            case Model.Chamfer.TypeEnum.ST_CHAMFER:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_LINE_AND_ARC;
-            case Model.Chamfer.TypeEnum.NONE:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_NONE;
-            case Model.Chamfer.TypeEnum.DOUBLECUT:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ROUNDING;
-            case Model.Chamfer.TypeEnum.CUT:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_SQUARE;
-            case Model.Chamfer.TypeEnum.CUTANDROUND:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_SQUARE_PARALLEL;
-            default:
-               return TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_NONE;
-         }
+         TeklaModel.Chamfer.ChamferTypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_NONE;
       }
 
       private Model.Chamfer.TypeEnum Transfer( TeklaModel.Chamfer.ChamferTypeEnum type )
       {
-         switch( type )
-         {
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ARC:
-               return Model.Chamfer.TypeEnum.CHAMFER_ROUNDING;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ARC_POINT:
-               return Model.Chamfer.TypeEnum.CHAMFER_RECT;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_LINE:
-               return Model.Chamfer.TypeEnum.CHAMFER_ARC;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_LINE_AND_ARC:
-               return Model.Chamfer.TypeEnum.ST_CHAMFER;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_NONE:
-               return Model.Chamfer.TypeEnum.NONE;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_ROUNDING:
-               return Model.Chamfer.TypeEnum.DOUBLECUT;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_SQUARE:
-               return Model.Chamfer.TypeEnum.CUT;
-            case TeklaModel.Chamfer.ChamferTypeEnum.CHAMFER_SQUARE_PARALLEL:
-               return Model.Chamfer.TypeEnum.CUTANDROUND;
-            default:
-               return Model.Chamfer.TypeEnum.Undefined;
-         }
+         Model.Chamfer.TypeEnum ret;
+         return Enum.TryParse( type.ToString(), out ret ) ? ret : Model.Chamfer.TypeEnum.UNKNOWN;
       }
 
       /// <summary>
-      /// Always reports TS20 regardless of the running program; the full running version is
+      /// Always reports TS200 regardless of the running program; the full running version is
       /// reported separately in GetInfo.
       /// </summary>
       private TeklaStructuresVersions Version
       {
          get
          {
-            return TeklaStructuresVersions.TS20;
+            return TeklaStructuresVersions.TS200;
          }
       }
    }

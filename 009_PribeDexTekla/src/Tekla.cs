@@ -1,11 +1,10 @@
 using System;
-using PribeDex.Tekla.Link.Common;
 
 namespace PribeDex.Tekla
 {
-	public partial class Tekla
+	public partial class TeklaConnection
 	{
-		private Tekla()
+		private TeklaConnection()
 		{
 
 		}
@@ -19,13 +18,13 @@ namespace PribeDex.Tekla
 		{
 			ILink link = null;
 
-			if (version != TeklaStructuresVersions.NotSet)
+			if (version != TeklaStructuresVersions.Unknown)
 			{
 				link = ConnectVersion(version, modelPath);
 			}
 			else
 			{
-				// Enum.GetValues includes NotSet itself, so it is also passed to ConnectVersion;
+				// Enum.GetValues includes Unknown itself, so it is also passed to ConnectVersion;
 				// versions are tried in ascending enum value order.
 				foreach (TeklaStructuresVersions enum_version in Enum.GetValues(typeof(TeklaStructuresVersions)))
 				{

@@ -1,5 +1,3 @@
-using PribeDex.DObject;
-
 namespace PribeDex.Tekla.Catalogs {
     /// <summary>
     /// Catalog entry from the profile library, holding its name, type and subtype as strings.

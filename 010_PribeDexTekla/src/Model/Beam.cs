@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using PribeDex.DObject;
 using PribeDex.Geometry;
 
 namespace PribeDex.Tekla.Model

@@ -1,5 +1,3 @@
-using PribeDex.DObject;
-
 namespace PribeDex.Tekla.Model
 {
     /// <summary>

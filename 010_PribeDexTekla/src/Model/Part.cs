@@ -1,5 +1,3 @@
-using PribeDex.DObject;
-using PribeDex.Internals;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System;
-using PribeDex.DObjectLib;
 
 namespace PribeDex.Tekla.Model
 {
@@ -88,7 +87,7 @@ namespace PribeDex.Tekla.Model
 			Z = z;
 		}
 
-		public override DObjectLib.DComparison Compare(DObject other)
+		public override DComparison Compare(DObject other)
 		{
 			DComparison result = CompareExistence(this, other);
 
