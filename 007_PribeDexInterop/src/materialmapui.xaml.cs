@@ -313,7 +313,7 @@ namespace PribeDex.Interop
                     // lowercase form. A malformed guid string throws here.
                     mat.Guid = (new Guid(matType.guid)).ToString();
                     // Materials whose Item is none of the four types are left out of the tree.
-                    Type type_type = matType.Item.GetType();
+                    Type type_type = matType.Item?.GetType();
                     if (type_type == typeof(material_typeConcrete))
                     {
                         concreteMats.Nodes.Add(mat);
@@ -519,9 +519,9 @@ namespace PribeDex.Interop
                     return false;
                 if (!isModify)
                 {
-                    // In assign mode the existing pair is found by the row's current library name
-                    // and replaced by a new pair.
-                    var elementToRemove = matMap.Pairs.Find(item => item.Native.Name == iP.SecondName.Value);
+                    // In assign mode the existing pair is found by the row's Tekla name and replaced
+                    // by a new pair.
+                    var elementToRemove = matMap.Pairs.Find(item => item.Foreign.Name == iP.FirstName.Value);
                     matMap.Pairs.Remove(elementToRemove);
                 }
                 iP.SecondName.Value = (((isModify)) ? iP.SecondName.Value : mat);
@@ -625,7 +625,7 @@ namespace PribeDex.Interop
             {
                 if (matType.guid == guid)
                 {
-                   Type type_type = matType.Item.GetType();
+                   Type type_type = matType.Item?.GetType();
                    if (type_type == typeof(material_typeConcrete))
                    {
                         return concreteText;
@@ -680,7 +680,7 @@ namespace PribeDex.Interop
             Pair matViewPair = new Pair(IsGuidExists);
             matViewPair.FirstName.Value = firstName.Trim();
             matViewPair.SecondName.Value = secondName.Trim();
-            if (matViewPair.FirstName.Value == "" || isMappedStruXMLMaterial(matViewPair.FirstName.Value))
+            if (matViewPair.FirstName.Value == "" || isMappedTeklaMaterial(matViewPair.FirstName.Value))
             {
                 return false;
             }
@@ -760,9 +760,9 @@ namespace PribeDex.Interop
             win.setTeklaMaterialName(tekla_material);
             if (win.ShowDialog().Value)
             {
-                // The old pair is found by its library name and removed before the insert; if the
+                // The old pair is found by its Tekla name and removed before the insert; if the
                 // insert is rejected, it is put back.
-                var itemForRemove = matMap.Pairs.Find(item => item.Native.Name == struxml_material);
+                var itemForRemove = matMap.Pairs.Find(item => item.Foreign.Name == tekla_material);
                 matMap.Pairs.Remove(itemForRemove);
                 if (!InsertTeklaMaterial(win.teklaMaterialName.Text, win.struXMLMaterialName.Text, true))
                 {
@@ -808,7 +808,7 @@ namespace PribeDex.Interop
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 String file = dlg.FileName;
-                materialMapInitialDirectory = file;
+                materialMapInitialDirectory = Path.GetDirectoryName(file);
                 matMap.Load(file);
                 // Materials of the current model that are missing from the imported file are added
                 // back as unmapped rows.

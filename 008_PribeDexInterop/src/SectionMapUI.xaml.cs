@@ -580,7 +580,7 @@ namespace PribeDex.Interop
             {
                 // The original pair is removed before the insert and put back if the insert fails,
                 // so a rejected edit keeps the old mapping.
-                SectionMap.Pair mapPair = this.secMap.Pairs.Find(item => item.Native.Name == secMapPairStruXmlName);
+                SectionMap.Pair mapPair = this.secMap.Pairs.Find(item => item.Foreign.Name == teklaStructuresName);
                 this.secMap.Pairs.Remove(mapPair);
                 if (!insertTeklaSection(addTeklaSectionDlg.teklaSectionName.Text, addTeklaSectionDlg.struXMLSectionName.Text, true))
                 {
@@ -594,6 +594,7 @@ namespace PribeDex.Interop
         private void mapViewControlDoubleClick(object sender, MouseButtonEventArgs e)
         {
             var listBox = sender as ListBox;
+            if (listBox == null || listBox.SelectedItem == null) return;
             ModifySection(listBox);
 
         }
@@ -664,7 +665,7 @@ namespace PribeDex.Interop
                 if (isMappedStruXMLSection(secName)) return false;
                 if (!isModify)
                 {
-                    secMap.Pairs.Remove(secMap.Pairs.Find(item => item.Native.Name == iP.SecondName.Value));
+                    secMap.Pairs.Remove(secMap.Pairs.Find(item => item.Foreign.Name == iP.FirstName.Value));
                 }
                 // Select new section on right window
                 if (selSecNode != null && !isModify)
@@ -697,7 +698,7 @@ namespace PribeDex.Interop
             // Both names are trimmed, and an empty foreign name is rejected.
             iP.FirstName.Value = firstName.Trim();
             iP.SecondName.Value = secondName.Trim();
-            if (iP.FirstName.Value == "" || isMappedStruXMLSection(iP.FirstName.Value))
+            if (iP.FirstName.Value == "" || isMappedTeklaSection(iP.FirstName.Value))
             {
                 return false;
             }

@@ -1,0 +1,41 @@
+using System.Windows;
+
+namespace PribeDex.Interop
+{
+    /// <summary>
+    /// Dialog that asks for the Tekla name of a library material.
+    /// </summary>
+    public partial class AddTeklaMaterialUI : Window
+    {
+        public AddTeklaMaterialUI()
+        {
+            InitializeComponent();
+        }
+
+        public void setTeklaMaterialName(string text)
+        {
+            teklaMaterialName.Text = text;
+        }
+
+        public void setStruXMLMaterialName(string text)
+        {
+            struXMLMaterialName.Text = text;
+        }
+
+        private void okButton_Click(object sender, RoutedEventArgs e)
+        {
+            // A blank Tekla name is refused and closes the dialog as cancelled.
+            bool valid = teklaMaterialName.Text.Trim() != "";
+            if (!valid)
+            {
+                MessageBox.Show("Invalid Tekla material name!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
+            DialogResult = valid;
+        }
+
+        private void cancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+        }
+    }
+}
