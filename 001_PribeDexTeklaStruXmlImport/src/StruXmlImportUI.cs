@@ -30,7 +30,7 @@ namespace PribeDex.Tekla.StruXmlImport
     {
       if (!importManager.IsTeklaModelAvailable)
       {
-        Log.ErrorMessage(Resources.CannotExecute);
+        Log.ErrorMessage(Properties.Resources.CannotExecute);
         isFileLoaded = false;
         return;
       }
@@ -84,9 +84,9 @@ namespace PribeDex.Tekla.StruXmlImport
       delegate void ReportAction(Log log, object[] prms);
       static Dictionary<Guid, Action<Log, object[]>> events = new Dictionary<Guid, Action<Log, object[]>>
       {
-        {new Guid("367D8C7A-92EC-42ED-9C0C-06BC5F4398CB"), (log, prms) => log.ErrorMessage(Resources.NoTeklaInstalled)},
-        {new Guid("8B7ADEE4-0AFA-4E50-A250-A1561EB20DCA"), (log, prms) => log.ErrorMessage(Resources.NoTeklaRunning)},
-        {new Guid("204DA34E-3E91-4BD7-A77A-DA3EF7FDA332"), (log, prms) => log.ErrorMessage(Resources.CannotExecute)},
+        {new Guid("367D8C7A-92EC-42ED-9C0C-06BC5F4398CB"), (log, prms) => log.ErrorMessage(Properties.Resources.NoTeklaInstalled)},
+        {new Guid("8B7ADEE4-0AFA-4E50-A250-A1561EB20DCA"), (log, prms) => log.ErrorMessage(Properties.Resources.NoTeklaRunning)},
+        {new Guid("204DA34E-3E91-4BD7-A77A-DA3EF7FDA332"), (log, prms) => log.ErrorMessage(Properties.Resources.CannotExecute)},
         {struXmlFileLoading,      (log, prms) => 
         {
           var s = default(string);
@@ -94,50 +94,50 @@ namespace PribeDex.Tekla.StruXmlImport
           // message ends with an empty value.
           if(prms.Count() > 0 && prms[0] is string)
             s = prms[0] as string;
-          var msg = string.Format("{0} {1}", Resources.LoadingStruXmlFile, s);
+          var msg = string.Format("{0} {1}", Properties.Resources.LoadingStruXmlFile, s);
           log.Message(msg);             
         }},
-        {new Guid("303549C7-D4AE-4F70-85F1-8F46CE6BDD37"), (log, prms) => log.ErrorMessage(Resources.LoadingStruXmlFileFailed)}, 
-        {struXmlFileLoaded,       (log, prms) => log.CompletedMessage(Resources.LoadingStruXmlFileSucceeded)},
+        {new Guid("303549C7-D4AE-4F70-85F1-8F46CE6BDD37"), (log, prms) => log.ErrorMessage(Properties.Resources.LoadingStruXmlFileFailed)}, 
+        {struXmlFileLoaded,       (log, prms) => log.CompletedMessage(Properties.Resources.LoadingStruXmlFileSucceeded)},
 
-        {new Guid("84AEE6A5-B653-4872-9957-AC4A7878A61E"), (log, prms) => log.ErrorMessage(Resources.ErrorLoadingMaterialMaps)},
-        {new Guid("FA96F238-D840-4431-A473-AE073726A675"), (log, prms) => log.ErrorMessage(Resources.ErrorSavingMaterialMaps)},
-        {new Guid("FC1A5037-5804-49AA-95FF-54F16930E4B6"), (log, prms) => log.ErrorMessage(Resources.ErrorLoadingSectionMaps)},
-        {new Guid("BC9B9B22-1AA4-4950-AD5F-18E8157362BC"), (log, prms) => log.ErrorMessage(Resources.ErrorSavingSectionMaps)},
+        {new Guid("84AEE6A5-B653-4872-9957-AC4A7878A61E"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorLoadingMaterialMaps)},
+        {new Guid("FA96F238-D840-4431-A473-AE073726A675"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorSavingMaterialMaps)},
+        {new Guid("FC1A5037-5804-49AA-95FF-54F16930E4B6"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorLoadingSectionMaps)},
+        {new Guid("BC9B9B22-1AA4-4950-AD5F-18E8157362BC"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorSavingSectionMaps)},
 
-        {new Guid("6EF96548-CBB6-4169-8EAD-044DA79E26F6"), (log, prms) => log.ErrorMessage(Resources.ErrorSavingObjectIntoTekla)},
-        {new Guid("1E79EFD5-DBDA-471C-BA22-8BBF298A7C17"), (log, prms) => log.ErrorMessage(Resources.ErrorMappingToTeklaProfile)},
-        {new Guid("BEF014CE-D421-4F62-B024-4746265CF1D3"), (log, prms) => log.ErrorMessage(Resources.ErrorMappingToTeklaMaterial)},
-        {new Guid("CCF0F253-5123-4E44-AED4-833FBC0C522C"), (log, prms) => log.ErrorMessage(Resources.InvalidSectionDefinitionInStruXmlEntity)},
-        {new Guid("26E96E88-6DFB-404A-95E0-4318495EE885"), (log, prms) => log.ErrorMessage(Resources.InvalidMaterialDefinitionInStruXmlEntity)},
-        {new Guid("9889E499-ADD4-4AA1-9D04-B3BC420A2B80"), (log, prms) => log.ErrorMessage(Resources.VariableSectionBarsAreNotSupported)},
-        {new Guid("61A79461-9776-4BF5-8500-C40AFAE6A2BC"), (log, prms) => log.ErrorMessage(Resources.UnsupportedBarGeometry)},
-        {new Guid("ABC342B8-124C-43D0-BC7C-9687383C9446"), (log, prms) => log.ErrorMessage(Resources.UpdateTeklaDataFails)},
+        {new Guid("6EF96548-CBB6-4169-8EAD-044DA79E26F6"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorSavingObjectIntoTekla)},
+        {new Guid("1E79EFD5-DBDA-471C-BA22-8BBF298A7C17"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorMappingToTeklaProfile)},
+        {new Guid("BEF014CE-D421-4F62-B024-4746265CF1D3"), (log, prms) => log.ErrorMessage(Properties.Resources.ErrorMappingToTeklaMaterial)},
+        {new Guid("CCF0F253-5123-4E44-AED4-833FBC0C522C"), (log, prms) => log.ErrorMessage(Properties.Resources.InvalidSectionDefinitionInStruXmlEntity)},
+        {new Guid("26E96E88-6DFB-404A-95E0-4318495EE885"), (log, prms) => log.ErrorMessage(Properties.Resources.InvalidMaterialDefinitionInStruXmlEntity)},
+        {new Guid("9889E499-ADD4-4AA1-9D04-B3BC420A2B80"), (log, prms) => log.ErrorMessage(Properties.Resources.VariableSectionBarsAreNotSupported)},
+        {new Guid("61A79461-9776-4BF5-8500-C40AFAE6A2BC"), (log, prms) => log.ErrorMessage(Properties.Resources.UnsupportedBarGeometry)},
+        {new Guid("ABC342B8-124C-43D0-BC7C-9687383C9446"), (log, prms) => log.ErrorMessage(Properties.Resources.UpdateTeklaDataFails)},
 
-        {new Guid("B4868656-3ED0-4CAE-94A9-C2D24295CB55"), (log, prms) => log.WarningMessage(Resources.VariableThicknessSlabFound)},
-        {new Guid("52893A30-29A1-4E18-88E1-56CE7E2F1569"), (log, prms) => log.WarningMessage(Resources.ImportingObjectsCompletedWithError)},
-        {new Guid("DFC1031C-55B0-44B7-93C9-72EC5CF5A910"), (log, prms) => log.WarningMessage(Resources.NoValidItemsSelected)},
-        {new Guid("2F88BC4B-E1F0-42B7-8DEA-854A1F953532"), (log, prms) => log.WarningMessage(Resources.NoValidAxesForImport)},
-        {new Guid("837C0713-A841-4E7C-879F-D3E61F62E28B"), (log, prms) => log.CompletedMessage(Resources.AxesImported)},
+        {new Guid("B4868656-3ED0-4CAE-94A9-C2D24295CB55"), (log, prms) => log.WarningMessage(Properties.Resources.VariableThicknessSlabFound)},
+        {new Guid("52893A30-29A1-4E18-88E1-56CE7E2F1569"), (log, prms) => log.WarningMessage(Properties.Resources.ImportingObjectsCompletedWithError)},
+        {new Guid("DFC1031C-55B0-44B7-93C9-72EC5CF5A910"), (log, prms) => log.WarningMessage(Properties.Resources.NoValidItemsSelected)},
+        {new Guid("2F88BC4B-E1F0-42B7-8DEA-854A1F953532"), (log, prms) => log.WarningMessage(Properties.Resources.NoValidAxesForImport)},
+        {new Guid("837C0713-A841-4E7C-879F-D3E61F62E28B"), (log, prms) => log.CompletedMessage(Properties.Resources.AxesImported)},
 
-        {new Guid("FBD7DBAC-177B-4C41-905D-7E1758A37B9A"), (log, prms) => log.ErrorMessage(Resources.CannotStoreChangesToTekla)},
-        {new Guid("F481AEEF-1644-4297-93C0-46AC7A714A02"), (log, prms) => log.CompletedMessage(Resources.ImportingObjectsCompleted)},
+        {new Guid("FBD7DBAC-177B-4C41-905D-7E1758A37B9A"), (log, prms) => log.ErrorMessage(Properties.Resources.CannotStoreChangesToTekla)},
+        {new Guid("F481AEEF-1644-4297-93C0-46AC7A714A02"), (log, prms) => log.CompletedMessage(Properties.Resources.ImportingObjectsCompleted)},
 
-        {new Guid("CC9E985B-69D7-46A2-B390-808F76E4E665"), (log, prms) => log.ErrorMessage(Resources.NotSupportedContourGeometry)},
-        {new Guid("358B01A9-4ED5-45A3-A693-D4080BA231FD"), (log, prms) => log.ErrorMessage(Resources.InvalidSlabGeometry)},
-        {new Guid("DF6C0462-93E5-49F2-BDC1-442A8B080C59"), (log, prms) => log.ErrorMessage(Resources.InvalidSlabThickness)},
+        {new Guid("CC9E985B-69D7-46A2-B390-808F76E4E665"), (log, prms) => log.ErrorMessage(Properties.Resources.NotSupportedContourGeometry)},
+        {new Guid("358B01A9-4ED5-45A3-A693-D4080BA231FD"), (log, prms) => log.ErrorMessage(Properties.Resources.InvalidSlabGeometry)},
+        {new Guid("DF6C0462-93E5-49F2-BDC1-442A8B080C59"), (log, prms) => log.ErrorMessage(Properties.Resources.InvalidSlabThickness)},
 
-        {new Guid("ED189022-1432-4481-A952-AEE9F45D4DDC"), (log, prms) => log.ErrorMessage(Resources.CorruptEntityFoundInStruXmlFile)},
-        {new Guid("C03E5C05-012D-4C66-B307-8C2BB9B95D33"), (log, prms) => log.ErrorMessage(Resources.CorruptSectionDefinitionFoundInStruXmlFile)},
-        {new Guid("EEFFE7A4-99D9-4F15-B42A-E57C96FCB1D9"), (log, prms) => log.ErrorMessage(Resources.CorruptMaterialDefinitionFoundInStruXmlFile)},
+        {new Guid("ED189022-1432-4481-A952-AEE9F45D4DDC"), (log, prms) => log.ErrorMessage(Properties.Resources.CorruptEntityFoundInStruXmlFile)},
+        {new Guid("C03E5C05-012D-4C66-B307-8C2BB9B95D33"), (log, prms) => log.ErrorMessage(Properties.Resources.CorruptSectionDefinitionFoundInStruXmlFile)},
+        {new Guid("EEFFE7A4-99D9-4F15-B42A-E57C96FCB1D9"), (log, prms) => log.ErrorMessage(Properties.Resources.CorruptMaterialDefinitionFoundInStruXmlFile)},
 
-        {new Guid("0F1B1D17-DEBF-446B-B166-603AC54B4E35"), (log, prms) => log.Message(Resources.ProcessingStruXmlEntities)},
-        {new Guid("D0A8FF31-F2BD-4CA9-BAA3-B3748C4FF0AC"), (log, prms) => log.Message(Resources.RefreshingTeklaData)},
-        {new Guid("BC0A4580-9DF9-41EB-AFB4-80B71B9A35B8"), (log, prms) => log.ErrorMessage(Resources.UpdateTeklaDataFails)},
+        {new Guid("0F1B1D17-DEBF-446B-B166-603AC54B4E35"), (log, prms) => log.Message(Properties.Resources.ProcessingStruXmlEntities)},
+        {new Guid("D0A8FF31-F2BD-4CA9-BAA3-B3748C4FF0AC"), (log, prms) => log.Message(Properties.Resources.RefreshingTeklaData)},
+        {new Guid("BC0A4580-9DF9-41EB-AFB4-80B71B9A35B8"), (log, prms) => log.ErrorMessage(Properties.Resources.UpdateTeklaDataFails)},
         {new Guid("54C08F6D-4398-42EC-BF96-61504AD0AD3A"), (log, prms) => 
         {
           // Without a string parameter, the resource text is logged in its place.
-          var s = Resources.ItemText;
+          var s = Properties.Resources.ItemText;
           if(prms.Count() > 0 && prms[0] is string)
             s = prms[0] as string;
           log.Message(string.Format("{0}", s));
@@ -366,17 +366,17 @@ namespace PribeDex.Tekla.StruXmlImport
       try
       {
         importManager.ConnectTekla();
-        if (importManager.TeklaVersion == TeklaStructuresVersions.TeklaNotInstalled)
+        if (importManager.TeklaVersion == TeklaStructuresVersions.Unknown)
         {
-          Log.ErrorMessage(Resources.NoTeklaRunning);
+          Log.ErrorMessage(Properties.Resources.NoTeklaRunning);
           return;
         }
 
-        Log.Message(string.Format("{0} {1}", Resources.ConnectedTo, importManager.TeklaProgramName));
+        Log.Message(string.Format("{0} {1}", Properties.Resources.ConnectedTo, importManager.TeklaProgramName));
 
         if (importManager.IsTeklaModelAvailable == false)
         {
-          Log.ErrorMessage(Resources.NoTeklaModelOpen);
+          Log.ErrorMessage(Properties.Resources.NoTeklaModelOpen);
           return;
         }
 
@@ -384,7 +384,7 @@ namespace PribeDex.Tekla.StruXmlImport
       }
       catch
       {
-        Log.ErrorMessage(Resources.ProgramInitializationError);
+        Log.ErrorMessage(Properties.Resources.ProgramInitializationError);
       }
     }
 
@@ -392,7 +392,7 @@ namespace PribeDex.Tekla.StruXmlImport
     {
       var dlg = new System.Windows.Forms.OpenFileDialog();
       // This gives a filter such as "<description> (.struxml)|*.struxml".
-      dlg.Filter = string.Format("{0} ({1})|*{2}", Resources.FileFilterDescription, fileExtension, fileExtension);
+      dlg.Filter = string.Format("{0} ({1})|*{2}", Properties.Resources.FileFilterDescription, fileExtension, fileExtension);
       dlg.CheckPathExists = true;
       dlg.FileName = FilePath;
       var result = dlg.ShowDialog();

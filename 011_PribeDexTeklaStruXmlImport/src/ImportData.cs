@@ -1,12 +1,11 @@
 using PribeDex;
 using PribeDex.Formats.StruXml;
-using PribeDex.Tekla.Link.Common;
-using PribeDex.Tekla.Link.Tekla;
 using PribeDex.Tekla.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Material = PribeDex.Formats.StruXml.Material;
 
 namespace PribeDex.Tekla.StruXmlImport {
 	/// <summary>

@@ -4,6 +4,7 @@ using PribeDex.Tekla.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Material = PribeDex.Formats.StruXml.Material;
 
 namespace PribeDex.Tekla.StruXmlImport
 {

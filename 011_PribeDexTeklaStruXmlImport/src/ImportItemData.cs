@@ -3,6 +3,7 @@ using PribeDex.Formats.StruXml;
 using PribeDex.Tekla.Model;
 using System;
 using System.ComponentModel;
+using Material = PribeDex.Formats.StruXml.Material;
 
 namespace PribeDex.Tekla.StruXmlImport {
 	/// <summary>

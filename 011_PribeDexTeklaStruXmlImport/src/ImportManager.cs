@@ -9,7 +9,6 @@ using System.Windows;
 using PribeDex.Formats.StruXml;
 using PribeDex.Geometry;
 using PribeDex.Tekla.Catalogs;
-using PribeDex.Tekla.Link;
 using PribeDex.Tekla.Model;
 using BoundingBox3D = PribeDex.Geometry.BoundingBox3D;
 using Contour = PribeDex.Tekla.Model.Contour;
@@ -298,7 +297,7 @@ namespace PribeDex.Tekla.StruXmlImport
                 // holes are cut only by the round beams added here, one per circle edge.
                 foreach (var edge in contourList[i].Edges)
                 {
-                    if (edge.Type == Edge.EdgeType.CIRCLE)
+                    if (edge.Type == Edge.EdgeType.Circle)
                     {
                         booleanParts.Add(MakeSlabHoleBeam(contourList[i], slab.SlabPart, edge));
                     }
@@ -384,13 +383,13 @@ namespace PribeDex.Tekla.StruXmlImport
             {
                 // Left and right are swapped because the StruXML local X and thickness direction
                 // run against the Tekla plane direction.
-                case SlabPart.AlignmentTypes.LEFT:
+                case SlabPart.AlignmentTypes.top:
                     beam.Position.Plane = Tekla.Model.Position.PlaneEnum.RIGHT;
                     break;
-                case SlabPart.AlignmentTypes.RIGHT:
+                case SlabPart.AlignmentTypes.bottom:
                     beam.Position.Plane = Tekla.Model.Position.PlaneEnum.LEFT;
                     break;
-                case SlabPart.AlignmentTypes.CENTER:
+                case SlabPart.AlignmentTypes.center:
                     beam.Position.Plane = Tekla.Model.Position.PlaneEnum.MIDDLE;
                     break;
                 default:
@@ -659,7 +658,7 @@ namespace PribeDex.Tekla.StruXmlImport
                 foreach (var edge in slabPart.Contour[i].Edges)
                 {
                     // Hole is a beam
-                    if (edge.Type == Edge.EdgeType.CIRCLE)
+                    if (edge.Type == Edge.EdgeType.Circle)
                     {
                         povit.Add(MakeHoleBeam(slabPart.Contour[i], beam, edge));
                     }
@@ -886,19 +885,19 @@ namespace PribeDex.Tekla.StruXmlImport
 
             switch (slabPart.Alignment)
             {
-                case SlabPart.AlignmentTypes.LEFT:
+                case SlabPart.AlignmentTypes.top:
                     // Slabs and panels map the same alignment to opposite depths, because their
                     // normals point the other way in Tekla.
-                    tDepth = slab.Type == Formats.StruXml.Slab.SlabTypes.SLAB
+                    tDepth = slab.Type == Formats.StruXml.Slab.SlabTypes.Plate
                         ? Position.DepthEnum.BEHIND
                         : Position.DepthEnum.FRONT;
                     break;
-                case SlabPart.AlignmentTypes.RIGHT:
-                    tDepth = slab.Type == Formats.StruXml.Slab.SlabTypes.SLAB
+                case SlabPart.AlignmentTypes.bottom:
+                    tDepth = slab.Type == Formats.StruXml.Slab.SlabTypes.Plate
                         ? Position.DepthEnum.FRONT
                         : Position.DepthEnum.BEHIND;
                     break;
-                case SlabPart.AlignmentTypes.CENTER:
+                case SlabPart.AlignmentTypes.center:
                     tDepth = Position.DepthEnum.MIDDLE;
                     break;
                 default:
@@ -1042,7 +1041,7 @@ namespace PribeDex.Tekla.StruXmlImport
             // Insert the absolute offset value to bring the coordinates back to local ones
             switch (slab.Alignment)
             {
-                case SlabPart.AlignmentTypes.CENTER:
+                case SlabPart.AlignmentTypes.center:
                     // For centred slabs the cut runs from half a thickness behind the alignment
                     // offset to half a thickness beyond.
                     normalX = (alignmentOffset - thickness / 2) * edge.Normal.X;
@@ -1052,7 +1051,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     normalY1 = (alignmentOffset + thickness / 2) * edge.Normal.Y;
                     normalZ1 = (alignmentOffset + thickness / 2) * edge.Normal.Z;
                     break;
-                case SlabPart.AlignmentTypes.RIGHT:
+                case SlabPart.AlignmentTypes.bottom:
                     normalX = -normalX;
                     normalY = -normalY;
                     normalZ = -normalZ;
@@ -1110,7 +1109,7 @@ namespace PribeDex.Tekla.StruXmlImport
 
                 switch (edge.Type)
                 {
-                    case Edge.EdgeType.LINE:
+                    case Edge.EdgeType.Line:
                         // Only the first point of each line edge is kept, since the next edge
                         // starts where this one ends.
                         var point = new ContourPoint(points[0].ToTeklaPoint(ImportData.Repository));
@@ -1119,7 +1118,7 @@ namespace PribeDex.Tekla.StruXmlImport
                         point.Chamfer = tChamfer;
                         tempPoints.Add(point);
                         break;
-                    case Edge.EdgeType.CIRCLE:
+                    case Edge.EdgeType.Circle:
                         // A circle edge makes the contour unusable as a polygon; callers cut such
                         // holes separately with round beams.
                         return null;
@@ -1564,7 +1563,7 @@ namespace PribeDex.Tekla.StruXmlImport
             var tCurve = barPart.Curve;
             switch (tCurve.Type)
             {
-                case Edge.EdgeType.LINE:
+                case Edge.EdgeType.Line:
                     // Only the first two curve points are used for straight bars.
                     p1 = tCurve.Points[0];
                     p2 = tCurve.Points[1];
@@ -1587,10 +1586,10 @@ namespace PribeDex.Tekla.StruXmlImport
             var isColumn = tempLength < Accy.LenM;
             var localYAxis = yAxis.ToVector().Unit;
 
-            var teklaType = Tekla.Model.Beam.TypeEnum.UNDEFINED;
+            var teklaType = Tekla.Model.Beam.TypeEnum.UNKNOWN;
             var swap = false;
             int tempRotation;
-            var angleRotation = Tekla.Model.Position.RotationEnum.INP_DIR_UNDEFINED;
+            var angleRotation = Tekla.Model.Position.RotationEnum.UNKNOWN;
             MaterialType mType = StruXmlDb.GetMaterialType(barPart.ComplexMaterial);
 
             string tName = "";
@@ -2582,7 +2581,7 @@ namespace PribeDex.Tekla.StruXmlImport
         {
             // The Tekla connection is checked first, so a missing model leaves ImportData as
             // ImportData.Null and nothing is loaded from the file.
-            var tModel = Tekla.Connect(TeklaVersion, TeklaModelPath);
+            var tModel = TeklaConnection.Connect(TeklaVersion, TeklaModelPath);
             if (tModel == null)
             {
                 this.ImportData = null;
@@ -2644,7 +2643,7 @@ namespace PribeDex.Tekla.StruXmlImport
         /// </summary>
         public void ConnectTekla()
         {
-            var tModel = Tekla.Connect(TeklaStructuresVersions.Undefined, null);
+            var tModel = TeklaConnection.Connect(TeklaStructuresVersions.Unknown, null);
             if (tModel == null)
             {
                 return;
@@ -2705,7 +2704,7 @@ namespace PribeDex.Tekla.StruXmlImport
         {
             var result = true;
 
-            var tModel = Tekla.Connect(TeklaVersion, TeklaModelPath);
+            var tModel = TeklaConnection.Connect(TeklaVersion, TeklaModelPath);
             if (tModel == null || !StruXmlDb.IsValid || axes == null && storeys == null)
             {
                 progr.Evn(cannotExecuteFunctionEvent);
@@ -2753,7 +2752,7 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <returns></returns>
         private bool ImportItemsInternal(IEnumerable<Tuple<ImportItem, string>> items)
         {
-            var tModel = Tekla.Connect(TeklaVersion, TeklaModelPath);
+            var tModel = TeklaConnection.Connect(TeklaVersion, TeklaModelPath);
             if (tModel == null || !StruXmlDb.IsValid || items == null)
             {
                 progr.Evn(cannotExecuteFunctionEvent);
@@ -2837,7 +2836,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     {
                         var slab = new Slab(entity);
                        
-                        if (slab.Type == Slab.SlabTypes.SLAB)
+                        if (slab.Type == Slab.SlabTypes.Plate)
                         {
                             // Import slabby ones
                             var teklaSlab = ConvertSlabToSlabOnly(slab);
@@ -2868,7 +2867,7 @@ namespace PribeDex.Tekla.StruXmlImport
                                 }
                             }
                         }
-                        else if (slab.Type == Slab.SlabTypes.PANEL)
+                        else if (slab.Type == Slab.SlabTypes.Wall)
                         {
                             // Import panel
                             var teklaBeam = ConvertSlabToPanel(slab);

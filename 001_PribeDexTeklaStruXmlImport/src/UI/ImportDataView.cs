@@ -561,7 +561,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 					IsPrimary = true,
 					IsRelevant = i => {
 						var t = new Bar(i.Item.EffectiveStruXmlEntity).Type;
-						return t == Bar.BeamTypes.BEAM || t == Bar.BeamTypes.BRACE;
+						return t == Bar.BeamTypes.Beam || t == Bar.BeamTypes.Truss;
 					}
 				},
 				IsGroup = false
@@ -575,7 +575,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 				{
 					IsShowing = true,
 					IsPrimary = true,
-					IsRelevant = i => new Bar(i.Item.EffectiveStruXmlEntity).Type == Bar.BeamTypes.COLUMN
+					IsRelevant = i => new Bar(i.Item.EffectiveStruXmlEntity).Type == Bar.BeamTypes.Column
 				},
 				IsGroup = false
 			};
@@ -588,7 +588,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 				{
 					IsShowing = true,
 					IsPrimary = true,
-					IsRelevant = i => new Slab(i.Item.EffectiveStruXmlEntity).Type == Slab.SlabTypes.FLOOR
+					IsRelevant = i => new Slab(i.Item.EffectiveStruXmlEntity).Type == Slab.SlabTypes.Plate
 				},
 				IsGroup = false
 			};
@@ -600,7 +600,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 				{
 					IsShowing = true,
 					IsPrimary = true,
-					IsRelevant = i => new Slab(i.Item.EffectiveStruXmlEntity).Type == Slab.SlabTypes.WALL
+					IsRelevant = i => new Slab(i.Item.EffectiveStruXmlEntity).Type == Slab.SlabTypes.Wall
 				},
 				IsGroup = false
 			};

@@ -6,8 +6,8 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Documents;
 using PribeDex.Formats.StruXml;
-using PribeDex.Tekla.Link.Common;
 using PribeDex.Tekla.Model;
+using Section = PribeDex.Formats.StruXml.Section;
 
 namespace PribeDex.Tekla.StruXmlImport.UI
 {
@@ -609,7 +609,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
         // Works on a clone because the material and profile entries are removed below only to work
         // out the remaining result for the tag.
         DComparison comparison = TeklaChanges.Clone();
-        DChangeValue matChange = comparison[Part.material][Material.materialString].Result;
+        DChangeValue matChange = comparison[Part.material][PribeDex.Tekla.Model.Material.materialString].Result;
         DChangeValue profileChange = comparison[Part.profile][Profile.profileString].Result;
 
         Part part = new Part(obj);
@@ -797,11 +797,11 @@ namespace PribeDex.Tekla.StruXmlImport.UI
       {
         switch ((new PribeDex.Tekla.Model.Beam(obj).Type))
         {
-          case PribeDex.Tekla.Model.Beam.BeamTypeEnum.BEAM:
+          case PribeDex.Tekla.Model.Beam.TypeEnum.BEAM:
             return Properties.Resources.BeamText;
-          case PribeDex.Tekla.Model.Beam.BeamTypeEnum.COLUMN:
+          case PribeDex.Tekla.Model.Beam.TypeEnum.COLUMN:
             return Properties.Resources.ColumnText;
-          case PribeDex.Tekla.Model.Beam.BeamTypeEnum.PANEL:
+          case PribeDex.Tekla.Model.Beam.TypeEnum.PANEL:
             return Properties.Resources.PanelText;
           default:
             return Properties.Resources.UnknownText;

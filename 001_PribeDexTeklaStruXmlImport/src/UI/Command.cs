@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Input;
+
+namespace PribeDex.Tekla.StruXmlImport.UI
+{
+  /// <summary>
+  /// A command that runs an action; it can always execute.
+  /// </summary>
+  public class Command : ICommand
+  {
+    private readonly Action action;
+
+    public Command(Action action)
+    {
+      this.action = action;
+    }
+
+    public event EventHandler CanExecuteChanged
+    {
+      add { }
+      remove { }
+    }
+
+    public bool CanExecute(object parameter)
+    {
+      return true;
+    }
+
+    public void Execute(object parameter)
+    {
+      action();
+    }
+  }
+}
