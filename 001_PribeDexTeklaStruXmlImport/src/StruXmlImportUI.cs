@@ -292,7 +292,6 @@ namespace PribeDex.Tekla.StruXmlImport
       CloseMode();
       
       ((INotifyCollectionChanged)CollectionViewSource.GetDefaultView(logDataGrid.Items)).CollectionChanged += LogItemsChanged;
-      tabControl.SelectionChanged += TabControlSelectionChanged;
     }
 
     private void TabControlSelectionChanged(object sender, SelectionChangedEventArgs e)

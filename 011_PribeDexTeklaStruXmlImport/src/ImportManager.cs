@@ -206,13 +206,12 @@ namespace PribeDex.Tekla.StruXmlImport
         {
             var slabPart = slab.SlabPart;
 
-            // The effective material is computed but not used below; the Tekla material comes from
-            // the material type name.
+            // The Tekla material comes from the type name of the effective material.
             var effectiveMaterial = StruXmlDb.GetEffectiveMaterial(slabPart.ComplexMaterial);
-            var materialTypeName = StruXmlDb.GetMaterial(slabPart.ComplexMaterial).GetMaterialTypeName();
+            var materialTypeName = effectiveMaterial?.GetMaterialTypeName();
             // A null or empty mapping result stops the slab, so an unmapped material creates no
             // part.
-            string tMaterial = options.AutoMaterialMap ? allMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
+            string tMaterial = options.AutoMaterialMap ? AllMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
 
             if (string.IsNullOrWhiteSpace(tMaterial))
             {
@@ -252,7 +251,7 @@ namespace PribeDex.Tekla.StruXmlImport
             // The option is nullable; .Value throws while it is unset.
             teklaSlab.putUserDefInpParam = PutUserDefInpParam.Value;
 
-            switch (StruXmlDb.GetMaterialType(slabPart.ComplexMaterial))
+            switch (effectiveMaterial?.GetMaterialType())
             {
                 case MaterialType.Concrete:
                     teklaSlab.SetNameAndDataOptions(ConcretePlateName, ConcretePlateClass, ConcretePlatePrefix, "", "S", "");
@@ -785,12 +784,12 @@ namespace PribeDex.Tekla.StruXmlImport
             var haveTeklaMaterial = false;
 
             var myMat = StruXmlDb.GetFormingMaterials(slab.SlabPart.ComplexMaterial);
-            var materialTypeName = StruXmlDb.GetMaterial(slab.SlabPart.ComplexMaterial).GetMaterialTypeName();
+            var materialTypeName = StruXmlDb.GetEffectiveMaterial(slab.SlabPart.ComplexMaterial)?.GetMaterialTypeName();
             // A panel material must have exactly one non-empty forming material; composite
             // materials stop the panel.
             if (myMat.Count() == 1 && myMat.First() != Guid.Empty)
             {
-                tMaterial = options.AutoMaterialMap ? allMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
+                tMaterial = options.AutoMaterialMap ? AllMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
                 if (string.IsNullOrWhiteSpace(tMaterial))
                 {
                     progr.Evn(unableDeterminingTeklaMaterial);
@@ -1203,7 +1202,7 @@ namespace PribeDex.Tekla.StruXmlImport
 
                 if ((bool) AutoMaterialMap.Value)
                 {
-                    return this.allMappedMaterial;
+                    return this.AllMappedMaterial;
                 }
 
                 return materialMap;
@@ -1233,7 +1232,7 @@ namespace PribeDex.Tekla.StruXmlImport
 
                 if ((bool) AutoSectionMap.Value)
                 {
-                    return this.allMappedSection;
+                    return this.AllMappedSection;
                 }
 
                 return sectionMap;
@@ -1512,7 +1511,7 @@ namespace PribeDex.Tekla.StruXmlImport
             string tMaterial = null;
 
             // Mapping for profile begins here
-            tProfile = options.AutoSectionMap ? allMappedSection.Map(struXmlSection.Name) : sectionMap.Map(struXmlSection.Name);
+            tProfile = options.AutoSectionMap ? AllMappedSection.Map(struXmlSection.Name) : sectionMap.Map(struXmlSection.Name);
 
             if (string.IsNullOrWhiteSpace(tProfile))
             {
@@ -1525,10 +1524,10 @@ namespace PribeDex.Tekla.StruXmlImport
 
             // Mapping for material begins here
             var myMat = StruXmlDb.GetFormingMaterials(barPart.ComplexMaterial);
-            var materialTypeName = StruXmlDb.GetMaterial(barPart.ComplexMaterial).GetMaterialTypeName();
+            var materialTypeName = StruXmlDb.GetEffectiveMaterial(barPart.ComplexMaterial)?.GetMaterialTypeName();
             if (myMat.Count() == 1 && myMat.First() != Guid.Empty)
             {
-                tMaterial = options.AutoMaterialMap ? allMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
+                tMaterial = options.AutoMaterialMap ? AllMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
                 if (string.IsNullOrWhiteSpace(tMaterial))
                 {
                     progr.Evn(unableDeterminingTeklaMaterial);
@@ -1590,7 +1589,7 @@ namespace PribeDex.Tekla.StruXmlImport
             var swap = false;
             int tempRotation;
             var angleRotation = Tekla.Model.Position.RotationEnum.UNKNOWN;
-            MaterialType mType = StruXmlDb.GetMaterialType(barPart.ComplexMaterial);
+            MaterialType mType = StruXmlDb.GetEffectiveMaterial(barPart.ComplexMaterial)?.GetMaterialType() ?? MaterialType.Unknown;
 
             string tName = "";
             string tClass = "";
@@ -1875,15 +1874,8 @@ namespace PribeDex.Tekla.StruXmlImport
             }
             private set
             {
-                // Assigning null stores ImportData.Null and sends no change notification; other
-                // values do notify.
-                if (value == null)
-                {
-                    this.importData = ImportData.Null;
-                    return;
-                }
-
-                this.importData = value;
+                // Assigning null stores ImportData.Null; either way the change is notified.
+                this.importData = value ?? ImportData.Null;
 
                 NotifyPropertyChanged("ImportData");
             }

@@ -404,10 +404,9 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
 			Task.Factory.StartNew ( () =>
 			{
-				// This is a deferred query over SelectedItems, which builds a new list on every
-				// read. Each enumeration below filters again against the current selection and
-				// item state.
-				var items = SelectedItems.Where ( i => !i.IsIgnored && !i.HasProblem);
+				// Taken once, so the items imported are the ones updated below even when the
+				// import changes their selection or state.
+				var items = SelectedItems.Where ( i => !i.IsIgnored && !i.HasProblem).ToList ();
 
 				foreach (var item in items)
 					item.DeferChanges = true;
@@ -475,10 +474,12 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 				views.Add (view);
 			}
 
-			// Views are ordered by StruXmlTag, so items of one entity type are listed together.
-			itemViews = views.OrderBy (i => i.StruXmlTag).ToList ();
-
+			itemViews = views;
 			UpdateViews ();
+
+			// Views are ordered by StruXmlTag, which UpdateViews sets, so items of one entity type
+			// are listed together.
+			itemViews = itemViews.OrderBy (i => i.StruXmlTag).ToList ();
 			UpdateFilters (itemViews);
 
 			NotifyPropertyChanged ("ItemViews");
@@ -752,7 +753,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 					doViewStateUpdate = true;
 					break;
 				case "UseStruXmlId":
-					doItemsViewsUpdate = false;
+					doItemsViewsUpdate = true;
 					break;
 				}
 			}
@@ -768,7 +769,9 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
 				NotifyPropertyChanged ("ImportAxes");
 				NotifyPropertyChanged ("AutoMaterialMap");
+				NotifyPropertyChanged ("NotAutoMaterialMap");
 				NotifyPropertyChanged ("AutoSectionMap");
+				NotifyPropertyChanged ("NotAutoSectionMap");
 
 				NotifyPropertyChanged ("PutUserDefInpParam");
 

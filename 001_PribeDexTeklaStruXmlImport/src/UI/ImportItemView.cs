@@ -915,7 +915,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
       Guid formingMaterial = Guid.Empty;
       // The material type name is read before it is known whether exactly one forming material
       // exists. For a slab, complexMaterial may be empty here.
-      string type = manager.StruXmlDb.GetMaterial(complexMaterial).GetMaterialTypeName();
+      string type = manager.StruXmlDb.GetEffectiveMaterial(complexMaterial)?.GetMaterialTypeName();
       var formingMaterials = manager.StruXmlDb.GetFormingMaterials(complexMaterial);
       if (formingMaterials.Count() == 0)
       {

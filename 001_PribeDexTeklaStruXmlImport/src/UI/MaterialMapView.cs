@@ -27,12 +27,12 @@ namespace PribeDex.Tekla.StruXmlImport.UI
                     continue;
                 var guid = entity.Guid;
                 var type = entity.GetMaterialTypeName();
-                if (guid == Guid.Empty || mapMap.ContainsKey(type))
-                    continue;
-                // A blank type is replaced by the Guid text after the duplicate check, so each
-                // such material gets its own row keyed by its Guid.
+                // A blank type is replaced by the Guid text, so each such material gets its own
+                // row keyed by its Guid.
                 if (string.IsNullOrWhiteSpace(type))
                     type = guid.ToString();
+                if (guid == Guid.Empty || mapMap.ContainsKey(type))
+                    continue;
                 var name = manager.MaterialMap.Map(type);
                 var val = new Pair() { StruXmlGuid = guid, StruXmlName = type, TeklaName = name, Type = Pair.PairType.MATERIALTYPE };
                 // Pairs are rebuilt on each update. Edits to a pair's TeklaName are written back
