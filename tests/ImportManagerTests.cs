@@ -82,6 +82,17 @@ namespace StruXmlImport.Tests
         }
 
         [Fact]
+        public void ACancelledLoadKeepsNoData()
+        {
+            manager.LoadStruXmlFile(TestFiles.Model, CancellationToken.None);
+
+            Assert.False(manager.LoadStruXmlFile(TestFiles.Model, new CancellationToken(true)));
+
+            Assert.Null(manager.StruXmlDb);
+            Assert.Empty(manager.ImportData.Items);
+        }
+
+        [Fact]
         public void ImportCreatesTheMappedPartsOnly()
         {
             manager.LoadStruXmlFile(TestFiles.Model, CancellationToken.None);

@@ -58,7 +58,9 @@ namespace PribeDex.Tekla.StruXmlImport
 
     void CancelTask()
     {
-      taskTokenSource.Cancel();
+      // No load has started before the first one makes its token source.
+      if (taskTokenSource != null)
+        taskTokenSource.Cancel();
     }
 
     bool isMapEnabled;
@@ -420,6 +422,7 @@ namespace PribeDex.Tekla.StruXmlImport
 
     void CancelButtonClick(object sender, RoutedEventArgs e)
     {
+      CancelTask();
     }
 
     void MainButtonClick(object sender, RoutedEventArgs e)

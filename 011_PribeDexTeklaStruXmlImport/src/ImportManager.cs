@@ -2583,6 +2583,12 @@ namespace PribeDex.Tekla.StruXmlImport
 
             progr.Ratio = 0;
 
+            // A cancelled load stops at the next stage and keeps nothing of the file.
+            if (cancelToken.IsCancellationRequested)
+            {
+                return CancelLoad();
+            }
+
             // The load reports progress in three parts: file parsing 0 to 0.33, StruXML data
             // update 0.33 to 0.66, Tekla data update 0.66 to 1.
             var subProgr = new SubProgress(progr, 0.0, 0.33);
@@ -2592,6 +2598,11 @@ namespace PribeDex.Tekla.StruXmlImport
                 this.ImportData = null;
                 progr.Evn(struXmlFileLoadFailed);
                 return false;
+            }
+
+            if (cancelToken.IsCancellationRequested)
+            {
+                return CancelLoad();
             }
 
             // Initialize import data object
@@ -2615,6 +2626,11 @@ namespace PribeDex.Tekla.StruXmlImport
             // import-file
             ImportData = ImportData.Init(ValidatedDataFolder(), StruXmlDb.Guid);
             ImportData.UpdateStruXmlData(StruXmlDb, new SubProgress(progr, 0.33, 0.66));
+            if (cancelToken.IsCancellationRequested)
+            {
+                return CancelLoad();
+            }
+
             progr.Ratio = 0.66;
             if (!ImportData.UpdateTeklaData(tModel, new SubProgress(progr, 0.66, 1)))
             {
@@ -2628,6 +2644,17 @@ namespace PribeDex.Tekla.StruXmlImport
             this.UpdateInProgress = false;
 
             return true;
+        }
+
+        /// <summary>
+        /// Drops the StruXML data and import data of a cancelled load.
+        /// </summary>
+        private bool CancelLoad()
+        {
+            this.struXmlData = null;
+            this.ImportData = null;
+            this.UpdateInProgress = false;
+            return false;
         }
 
         /// <summary>
