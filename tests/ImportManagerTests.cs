@@ -31,6 +31,9 @@ namespace StruXmlImport.Tests
         }
 
         static readonly Guid unableDeterminingTeklaMaterial = new Guid("{BEF014CE-D421-4F62-B024-4746265CF1D3}");
+        static readonly Guid invalidSectionDefinition = new Guid("{CCF0F253-5123-4E44-AED4-833FBC0C522C}");
+        static readonly Guid unsupportedBarGeometry = new Guid("{61A79461-9776-4BF5-8500-C40AFAE6A2BC}");
+        static readonly Guid struXmlFileLoadFailed = new Guid("{303549C7-D4AE-4F70-85F1-8F46CE6BDD37}");
         static readonly RecordingProgress progress = new RecordingProgress();
         readonly ImportManager manager = ImportManager.Create(progress);
         readonly TeklaModelFolder model = new TeklaModelFolder();
@@ -58,6 +61,18 @@ namespace StruXmlImport.Tests
         {
             var items = manager.ImportData.Items.Where(i => !Axis.IsIt(i.ActualStruXmlEntity) && !Storey.IsIt(i.ActualStruXmlEntity));
             return manager.ImportItems(items.Select(i => Tuple.Create(i, "")).ToList());
+        }
+
+        /// <summary>
+        /// Saves the test model, changed by the action, in the model folder and loads it.
+        /// </summary>
+        private bool LoadChangedModel(Action<XDocument> change)
+        {
+            var changed = XDocument.Load(TestFiles.Model);
+            change(changed);
+            var file = Path.Combine(model.Path, "changed.struxml");
+            changed.Save(file);
+            return manager.LoadStruXmlFile(file, CancellationToken.None);
         }
 
         private void MapAll()
@@ -106,6 +121,7 @@ namespace StruXmlImport.Tests
             Assert.All(beams, b => Assert.Equal("S235JR", b.Material.MaterialString));
             Assert.All(beams, b => Assert.Equal("HEA200", b.Profile.ProfileString));
             Assert.Equal(6000, beams[0].StartPoint.X - beams[0].EndPoint.X, 3);
+            Assert.True(beams[1].StartPoint.Z > beams[1].EndPoint.Z);
 
             manager.SetMaterialMap("Concrete, C25/30", "C25/30");
             Assert.True(ImportParts());
@@ -126,20 +142,56 @@ namespace StruXmlImport.Tests
             MapAll();
             Assert.True(ImportParts());
             var beamId = ModelObjects().OfType<TS.Beam>().First().Identifier.ID;
+            var plateId = ModelObjects().OfType<TS.ContourPlate>().Single().Identifier.ID;
 
-            var changed = XDocument.Load(TestFiles.Model);
-            changed.Descendants("slab").First().Remove();
-            changed.Descendants("curve").First().Elements("point").Last().SetAttributeValue("x", "7");
-            var file = Path.Combine(model.Path, "changed.struxml");
-            changed.Save(file);
-            Assert.True(manager.LoadStruXmlFile(file, CancellationToken.None));
+            Assert.True(LoadChangedModel(file =>
+            {
+                file.Descendants("slab").Last().Remove();
+                file.Descendants("curve").First().Elements("point").Last().SetAttributeValue("x", "7");
+                file.Descendants("slab_part").First().SetAttributeValue("alignment", "top");
+            }));
             Assert.True(ImportParts());
 
             var objects = ModelObjects();
-            Assert.Empty(objects.OfType<TS.ContourPlate>());
+            Assert.DoesNotContain(objects.OfType<TS.Beam>(), b => b.Type == TS.Beam.BeamTypeEnum.PANEL);
             var beam = objects.OfType<TS.Beam>().First();
             Assert.Equal(beamId, beam.Identifier.ID);
             Assert.Equal(7000, beam.StartPoint.X - beam.EndPoint.X, 3);
+            var plate = objects.OfType<TS.ContourPlate>().Single();
+            Assert.Equal(plateId, plate.Identifier.ID);
+            Assert.Equal(TS.Position.DepthEnum.BEHIND, plate.Position.Depth);
+        }
+
+        [Fact]
+        public void BarsWithAnInvalidSectionOrCurveAreReportedAndNotCreated()
+        {
+            Assert.True(LoadChangedModel(file =>
+            {
+                file.Descendants("complex_section").Single().Elements("section").Last().Remove();
+                file.Descendants("curve").Last().SetAttributeValue("type", "arc");
+            }));
+            MapAll();
+
+            ImportParts();
+
+            Assert.Contains(invalidSectionDefinition, progress.Events);
+            Assert.Contains(unsupportedBarGeometry, progress.Events);
+            Assert.DoesNotContain(ModelObjects().OfType<TS.Beam>(), b => b.Type != TS.Beam.BeamTypeEnum.PANEL);
+        }
+
+        [Fact]
+        public void AFailedLoadClearsTheLoadedData()
+        {
+            manager.LoadStruXmlFile(TestFiles.Model, CancellationToken.None);
+            var changes = new List<string>();
+            manager.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+            Assert.False(manager.LoadStruXmlFile(Path.Combine(model.Path, "missing.struxml"), CancellationToken.None));
+
+            Assert.Contains(struXmlFileLoadFailed, progress.Events);
+            Assert.Null(manager.StruXmlDb);
+            Assert.Empty(manager.ImportData.Items);
+            Assert.Contains("ImportData", changes);
         }
 
         [Fact]

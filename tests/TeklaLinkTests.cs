@@ -42,6 +42,7 @@ namespace StruXmlImport.Tests
                 Assert.Equal(System.IO.Path.GetFileName(model.Path), info.ModelName);
                 Assert.NotNull(TeklaConnection.Connect(info.MainVersion, info.ModelPath));
                 Assert.Null(TeklaConnection.Connect(info.MainVersion, info.ModelPath + "-other"));
+                Assert.Null(TeklaConnection.Connect(TeklaStructuresVersions.TS2022, info.ModelPath));
             }
         }
 
