@@ -43,6 +43,12 @@ namespace StruXmlImport.Tests
                 Assert.NotNull(TeklaConnection.Connect(info.MainVersion, info.ModelPath));
                 Assert.Null(TeklaConnection.Connect(info.MainVersion, info.ModelPath + "-other"));
                 Assert.Null(TeklaConnection.Connect(TeklaStructuresVersions.TS2022, info.ModelPath));
+
+                global::Tekla.Structures.Catalogs.CatalogHandler.Profiles.Add(new global::Tekla.Structures.Catalogs.LibraryProfileItem { ProfileName = "HEA200", ProfileItemType = "I" });
+                var profile = TeklaConnection.Connect(TeklaStructuresVersions.Unknown, null).GetLibraryProfileItems(repository).Single();
+                global::Tekla.Structures.Catalogs.CatalogHandler.Profiles.Clear();
+                Assert.Equal("HEA200", profile.ProfileName);
+                Assert.Equal("I", profile.ProfileItemType);
             }
         }
 
