@@ -25,7 +25,7 @@ namespace Tekla.Structures.Catalogs
     public class LibraryProfileItem
     {
         public string ProfileName { get; set; }
-        public string ProfileItemType { get; set; }
-        public string ProfileItemSubType { get; set; }
+        public string ProfileItemType { get; set; } = "";
+        public string ProfileItemSubType { get; set; } = "";
     }
 }
