@@ -54,12 +54,12 @@ namespace StruXmlImport.Tests
         [Fact]
         public void LibrariesLoadThroughTheDatabase()
         {
-            var materials = database.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "materials.struxml"), false);
+            var materials = database.Load(TestFiles.Data("materials.struxml"), false);
             Assert.Equal(new[] { "C25/30", "S 235" }, materials.materials.material.Select(m => m.name).ToArray());
             Assert.IsType<material_typeConcrete>(materials.materials.material[0].Item);
             Assert.IsType<material_typeSteel>(materials.materials.material[1].Item);
 
-            var sections = database.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "sections.struxml"));
+            var sections = database.Load(TestFiles.Data("sections.struxml"));
             var section = sections.sections.section.Single();
             Assert.Equal("Steel sections, HEA, 200", section.name);
             Assert.Equal(sectiontype.I, section.type);

@@ -5,6 +5,11 @@ namespace StruXmlImport.Tests
 {
     static class TestFiles
     {
-        public static string Model { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "model.struxml"); } }
+        public static string Data(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
+        }
+
+        public static string Model { get { return Data("model.struxml"); } }
     }
 }
