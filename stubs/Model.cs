@@ -16,11 +16,16 @@ namespace Tekla.Structures.Model
         private static readonly Dictionary<string, List<ModelObject>> models = new Dictionary<string, List<ModelObject>>();
         private static int lastId;
 
+        private static string Folder
+        {
+            get { return Environment.GetEnvironmentVariable(ModelFolderVariable); }
+        }
+
         internal static List<ModelObject> Objects
         {
             get
             {
-                var folder = Environment.GetEnvironmentVariable(ModelFolderVariable);
+                var folder = Folder;
                 if (string.IsNullOrEmpty(folder))
                     return null;
                 lock (models)
@@ -45,7 +50,7 @@ namespace Tekla.Structures.Model
 
         public ModelInfo GetInfo()
         {
-            var folder = Environment.GetEnvironmentVariable(ModelFolderVariable);
+            var folder = Folder;
             if (string.IsNullOrEmpty(folder))
                 return new ModelInfo();
             return new ModelInfo { ModelName = Path.GetFileName(folder.TrimEnd('/', '\\')), ModelPath = folder };
@@ -71,7 +76,8 @@ namespace Tekla.Structures.Model
         /// </summary>
         public IList<ModelObject> GetObjects()
         {
-            return Objects == null ? new List<ModelObject>() : Objects.ToList();
+            var objects = Objects;
+            return objects == null ? new List<ModelObject>() : objects.ToList();
         }
 
         public bool CommitChanges()
@@ -104,7 +110,11 @@ namespace Tekla.Structures.Model
 
         internal bool IsInModel
         {
-            get { return Model.Objects != null && Model.Objects.Contains(this); }
+            get
+            {
+                var objects = Model.Objects;
+                return objects != null && objects.Contains(this);
+            }
         }
 
         /// <summary>
