@@ -686,9 +686,12 @@ namespace PribeDex.Interop
             }
             List<Pair> pairs = new List<Pair>();
             pairs.Add(matViewPair);
-            addNewMaterial(pairs, isModify);
-            UpdateMapView();
-            return true;
+            if (addNewMaterial(pairs, isModify))
+            {
+                UpdateMapView();
+                return true;
+            }
+            return false;
         }
         /// <summary>
         /// Derives a default modelling-tool name from a complex name. "Concrete, C30/37" gives
@@ -799,7 +802,6 @@ namespace PribeDex.Interop
         }
         private void ImportMappingFromFile()
         {
-            matMap = new MaterialMap();
             System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
             dlg.InitialDirectory = materialMapInitialDirectory;
             dlg.Filter = "All files (*.*)|*.*";
@@ -807,6 +809,7 @@ namespace PribeDex.Interop
             dlg.RestoreDirectory = false;
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                matMap = new MaterialMap();
                 String file = dlg.FileName;
                 materialMapInitialDirectory = Path.GetDirectoryName(file);
                 matMap.Load(file);
