@@ -207,6 +207,17 @@ namespace StruXmlImport.Tests
         }
 
         [Fact]
+        public void ImportingItemsWithTheImportAxesOptionAlsoMakesTheGrid()
+        {
+            manager.LoadStruXmlFile(TestFiles.Model, CancellationToken.None);
+            manager.ImportAxes = true;
+
+            ImportParts();
+
+            Assert.Equal("3000 ", ModelObjects().OfType<TS.Grid>().Single().CoordinateZ);
+        }
+
+        [Fact]
         public void AutomaticMappingUsesTheSharedMaps()
         {
             var materials = new MaterialMap();

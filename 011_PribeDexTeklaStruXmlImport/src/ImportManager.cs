@@ -2689,6 +2689,9 @@ namespace PribeDex.Tekla.StruXmlImport
             try
             {
                 result = ImportItemsInternal(items);
+                // With the Import axes option on, the file's axes and storeys are imported too.
+                if (this.Options.ImportAxes)
+                    ImportItems(StruXmlDb.Axes, StruXmlDb.Storeys);
             }
             catch
             {

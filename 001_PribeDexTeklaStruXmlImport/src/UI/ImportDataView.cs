@@ -454,7 +454,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
 		/// <summary>
 		/// Rebuilds the filter tree and all item views from manager.ImportData. Axis and storey
-		/// entities are skipped here because they are imported only through ImportAxesCommand.
+		/// entities are skipped here: ImportAxesCommand, or the ImportAxes option, imports them.
 		/// Filters are built before the views so that UpdateFilters can attach every view to the
 		/// new groups.
 		/// </summary>
