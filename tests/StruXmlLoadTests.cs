@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
 using PribeDex;
 using PribeDex.Formats.StruXml;
 using Xunit;
@@ -67,6 +69,18 @@ namespace StruXmlImport.Tests
             var wallMaterial = slabs[1].SlabPart.ComplexMaterial;
             Assert.Null(db.GetMaterial(wallMaterial));
             Assert.Equal("C25/30", db.GetEffectiveMaterial(wallMaterial).Name);
+        }
+
+        [Fact]
+        public void CdataTextIsTheElementsValue()
+        {
+            var repository = new MemoryRepository();
+            var xml = Encoding.UTF8.GetBytes("<database><name><![CDATA[A & B]]></name></database>");
+
+            Assert.True(repository.LoadXmlStream(new MemoryStream(xml), new NullProgress()));
+
+            var database = new DObject(repository.GetProperties(Guid.Empty, (DStringProp)"database").Single(), repository);
+            Assert.Equal("A & B", (string)database[(DStringProp)"name"]);
         }
 
         [Fact]

@@ -234,10 +234,10 @@ namespace PribeDex
 			IList<T> oneL = one == null || one.Count < 1 ? null : one;
 			object oneO = other == null || other.Count < 1 ? null : other;
 			DComparison comparison = new DComparison(oneL, oneO) { SelfCheckExistenceOnly = true };
-			// n is the sum of both counts, not the larger one; positions beyond the shorter list
-			// compare against nullItem().
+			// n is the larger of both counts; positions beyond the shorter list compare against
+			// nullItem().
 			int n = one == null ? 0 : one.Count();
-			n = other == null ? n : n + other.Count();
+			n = other == null ? n : Math.Max(n, other.Count());
 
 			for (int i = 0; i < n; i++)
 			{

@@ -34,8 +34,9 @@ namespace PribeDex
 
     public override bool Equals(object obj)
     {
-      // Equality goes by Name only; two props with null names are equal to each other.
-      return obj is DStringProp && Name == (obj as DStringProp).Name;
+      // Equality goes by Name against the other prop's index, as DPropBase compares indexes;
+      // two props with null names are equal to each other.
+      return obj is DPropBase && Equals(Name, (obj as DPropBase).Index);
     }
 
     public override int GetHashCode()

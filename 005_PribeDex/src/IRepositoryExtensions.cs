@@ -316,9 +316,10 @@ namespace PribeDex
 
           XmlReadAdmin.StartRoot(repository, parent ?? Guid.Empty);
           while (reader.Read()) {
-            // Progress is the fraction of the stream consumed; progr must be non-null, or the
-            // first read throws and the load returns false.
-            progr.Ratio = (double)stream.Position / stream.Length;
+            // Progress is the fraction of a seekable stream consumed; there progr must be
+            // non-null, or the first read throws and the load returns false.
+            if (stream.CanSeek)
+              progr.Ratio = (double)stream.Position / stream.Length;
             switch (reader.NodeType) {
               case XmlNodeType.Element: {
                   // Attributes are stored as child objects with their text as value, the same as
@@ -350,6 +351,7 @@ namespace PribeDex
                 break;
 
               case XmlNodeType.CDATA:
+                XmlReadAdmin.SetValue(reader.Value);
                 break;
 
               case XmlNodeType.EntityReference:
