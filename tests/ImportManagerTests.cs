@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using PribeDex;
 using PribeDex.Formats.StruXml;
@@ -142,7 +143,11 @@ namespace StruXmlImport.Tests
             MapAll();
             Assert.True(ImportParts());
             var beamId = ModelObjects().OfType<TS.Beam>().First().Identifier.ID;
-            var plateId = ModelObjects().OfType<TS.ContourPlate>().Single().Identifier.ID;
+            var plate = ModelObjects().OfType<TS.ContourPlate>().Single();
+            var plateId = plate.Identifier.ID;
+            // The plate's first corner is moved in the model, away from every corner of the file.
+            ((TS.ContourPoint)plate.Contour.ContourPoints[0]).X = -500;
+            plate.Modify();
 
             Assert.True(LoadChangedModel(file =>
             {
@@ -150,16 +155,18 @@ namespace StruXmlImport.Tests
                 file.Descendants("curve").First().Elements("point").Last().SetAttributeValue("x", "7");
                 file.Descendants("slab_part").First().SetAttributeValue("alignment", "top");
             }));
-            Assert.True(ImportParts());
+            var import = Task.Run(() => ImportParts());
+            Assert.True(import.Wait(10000) && import.Result);
 
             var objects = ModelObjects();
             Assert.DoesNotContain(objects.OfType<TS.Beam>(), b => b.Type == TS.Beam.BeamTypeEnum.PANEL);
             var beam = objects.OfType<TS.Beam>().First();
             Assert.Equal(beamId, beam.Identifier.ID);
             Assert.Equal(7000, beam.StartPoint.X - beam.EndPoint.X, 3);
-            var plate = objects.OfType<TS.ContourPlate>().Single();
+            plate = objects.OfType<TS.ContourPlate>().Single();
             Assert.Equal(plateId, plate.Identifier.ID);
             Assert.Equal(TS.Position.DepthEnum.BEHIND, plate.Position.Depth);
+            Assert.Equal(0, ((TS.ContourPoint)plate.Contour.ContourPoints[0]).X, 3);
         }
 
         [Fact]

@@ -92,6 +92,28 @@ namespace StruXmlImport.Tests
         }
 
         [Fact]
+        public void PlatesCompareTheirContoursPointByPoint()
+        {
+            var plate = NewPlate("S235JR", NewPoint(0, 0, 0), NewPoint(1000, 0, 0), NewPoint(1000, 1000, 0));
+            var turned = NewPlate("S235JR", NewPoint(1000, 0, 0), NewPoint(1000, 1000, 0), NewPoint(0, 0, 0));
+
+            var comparison = plate.Compare(turned);
+            Assert.False(comparison.Result.IsChanged);
+            Assert.Equal(3, comparison[ContourPlate.contour][Contour.point].Properties.Count());
+            Assert.True(new ContourPlate(repository).Compare(plate).Result.IsChanged);
+        }
+
+        [Fact]
+        public void GridsKeepTheirTypeAndCompareTheirCoordinates()
+        {
+            var grid = new Grid(repository) { CoordinateZ = "0 3000 " };
+
+            Assert.Equal(ModelObject.ModelObjectEnum.GRID, grid.ModelObjectType);
+            Assert.False(grid.Compare(new Grid(repository) { CoordinateZ = "0 3000 " }).Result.IsChanged);
+            Assert.True(grid.Compare(new Grid(repository) { CoordinateZ = "0 3500 " }).Result.IsChanged);
+        }
+
+        [Fact]
         public void CreateGridInsertsTheGridAndItsPlanes()
         {
             using (new TeklaModelFolder())

@@ -118,11 +118,11 @@ namespace PribeDex.Tekla.Model
             DComparison ret = base.Compare(other);
             // The cast relies on Points returning a List, which the Contour getter does.
             var points = (List<ContourPoint>)contourPlate.Contour.Points;
-            if (points.Count != 0)
+            if (points.Count != 0 && this.Contour.Points.Count != 0)
             {
-                // Loops forever if no point of the other contour equals this contour's first
-                // point, and throws if this contour is empty.
-                while (this.Contour.Points[0].notEqualByRounded(points[0]))
+                // Turns at most once round: a contour without this contour's first point keeps
+                // its order.
+                for (int i = 0; i < points.Count && this.Contour.Points[0].notEqualByRounded(points[0]); i++)
                 {
                     points.Add(points[0]);
                     points.RemoveAt(0);

@@ -125,14 +125,29 @@ namespace PribeDex.Tekla.Model
             : base(repository, ModelObject.ModelObjectEnum.GRID) { }
 
         /// <summary>
-        /// Only the base Part fields are compared; grid coordinates, labels and extensions never
-        /// show up as changes here.
+        /// The base Part fields are compared, then the grid's name, coordinates, labels,
+        /// extensions and magnetic flag.
         /// </summary>
         public override DComparison Compare(DObject other)
         {
             var other2 = new Grid(other);
 
-            return base.Compare(other);
+            var result = base.Compare(other);
+            result.Add(gridName, new DComparison(GridName, other2.GridName));
+            result.Add(coordinateX, new DComparison(CoordinateX, other2.CoordinateX));
+            result.Add(coordinateY, new DComparison(CoordinateY, other2.CoordinateY));
+            result.Add(coordinateZ, new DComparison(CoordinateZ, other2.CoordinateZ));
+            result.Add(labelX, new DComparison(LabelX, other2.LabelX));
+            result.Add(labelY, new DComparison(LabelY, other2.LabelY));
+            result.Add(labelZ, new DComparison(LabelZ, other2.LabelZ));
+            result.Add(extensionLeftX, new DComparison(ExtensionLeftX, other2.ExtensionLeftX));
+            result.Add(extensionLeftY, new DComparison(ExtensionLeftY, other2.ExtensionLeftY));
+            result.Add(extensionLeftZ, new DComparison(ExtensionLeftZ, other2.ExtensionLeftZ));
+            result.Add(extensionRightX, new DComparison(ExtensionRightX, other2.ExtensionRightX));
+            result.Add(extensionRightY, new DComparison(ExtensionRightY, other2.ExtensionRightY));
+            result.Add(extensionRightZ, new DComparison(ExtensionRightZ, other2.ExtensionRightZ));
+            result.Add(isMagnetic, new DComparison(IsMagnetic, other2.IsMagnetic));
+            return result;
         }
     }
 }

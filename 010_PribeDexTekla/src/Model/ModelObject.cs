@@ -5,8 +5,7 @@ namespace PribeDex.Tekla.Model
     public class ModelObject : DObject
     {
         /// <summary>
-        /// Numeric values are not contiguous; only UNKNOWN, BEAM and CONTOURPLATE have string names
-        /// for storage.
+        /// Numeric values are not contiguous; each type is stored under its own name.
         /// </summary>
         public enum ModelObjectEnum
         {
@@ -24,7 +23,10 @@ namespace PribeDex.Tekla.Model
         private static Dictionary<string, ModelObjectEnum> stringToType = new Dictionary<string, ModelObjectEnum> {
             { "UNKNOWN", ModelObjectEnum.UNKNOWN },
             { "BEAM", ModelObjectEnum.BEAM },
-            { "CONTOURPLATE", ModelObjectEnum.CONTOURPLATE } };
+            { "CONTOURPLATE", ModelObjectEnum.CONTOURPLATE },
+            { "GRID", ModelObjectEnum.GRID },
+            { "GRIDPLANE", ModelObjectEnum.GRIDPLANE },
+            { "AXIS", ModelObjectEnum.AXIS } };
         /// <summary>
         /// Reverse of stringToType, filled once in the static constructor.
         /// </summary>
@@ -46,9 +48,6 @@ namespace PribeDex.Tekla.Model
             get { return new Identifier(this[identifier]); }
             set { this[identifier] = value; }
         }
-        /// <summary>
-        /// GRID, GRIDPLANE and AXIS have no stored string, so setting any of them stores "UNKNOWN".
-        /// </summary>
         public ModelObjectEnum ModelObjectType
         {
             // Missing or unrecognised strings read as UNKNOWN.
@@ -107,6 +106,7 @@ namespace PribeDex.Tekla.Model
                     return new Beam(this);
                 case ModelObjectEnum.CONTOURPLATE:
                     return new ContourPlate(this);
+                case ModelObjectEnum.GRID:
                 case ModelObjectEnum.AXIS:
                     return new Grid(this);
             }
