@@ -112,7 +112,7 @@ namespace Tekla.Structures.Model
         }
 
         public Contour Contour { get; set; }
-        public ContourPlateTypeEnum Type { get; private set; }
+        public ContourPlateTypeEnum Type { get; set; }
     }
 
     public class Contour

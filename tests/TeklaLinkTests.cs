@@ -63,6 +63,7 @@ namespace StruXmlImport.Tests
                 beam.Profile.ProfileString = "3000*200";
                 beam.StringProperties[StringProperties.UserField4] = "W.1.1";
                 var plate = NewPlate("S235JR", NewPoint(0, 0, 0), NewPoint(1000, 0, 0), NewPoint(1000, 1000, 0));
+                plate.Type = ContourPlate.TypeEnum.SLAB;
                 plate.BooleanParts = new List<Part> { NewPlate("ANTIMATERIAL", NewPoint(100, 100, 0), NewPoint(200, 100, 0), NewPoint(200, 200, 0)) };
 
                 Assert.True(link.CreateOrModifyParts(beam, plate));
@@ -75,7 +76,7 @@ namespace StruXmlImport.Tests
                 Assert.Equal("3000*200", readBeam.Profile.ProfileString);
                 Assert.Equal("W.1.1", readBeam.StringProperties[StringProperties.UserField4]);
                 var readPlate = new ContourPlate(read[1]);
-                Assert.Equal(ContourPlate.TypeEnum.PLATE, readPlate.Type);
+                Assert.Equal(ContourPlate.TypeEnum.SLAB, readPlate.Type);
                 Assert.Equal(new[] { 0.0, 1000, 1000 }, readPlate.Contour.Points.Select(p => p.X).ToArray());
                 Assert.Equal(Chamfer.TypeEnum.CHAMFER_ROUNDING, readPlate.Contour.Points[0].Chamfer.Type);
                 Assert.Equal("ANTIMATERIAL", readPlate.BooleanParts.Single().Material.MaterialString);

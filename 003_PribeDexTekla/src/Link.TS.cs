@@ -345,8 +345,9 @@ namespace PribeDex.Tekla
 
       /// <summary>
       /// Replaces every cut on the parent: the existing boolean parts are deleted first, then each
-      /// requested cut is rebuilt from scratch. Returns false on the first failed boolean insert or
-      /// on any exception, and by then earlier cuts may already be gone.
+      /// requested cut is rebuilt from scratch. Returns false on the first boolean that cannot take
+      /// its operative part or be inserted, or on any exception, and by then earlier cuts may
+      /// already be gone.
       /// </summary>
       private bool MakeBooleans( TeklaModel.Part parent, IEnumerable<Model.Part> booleans )
       {
@@ -383,6 +384,11 @@ namespace PribeDex.Tekla
                      {
                         teklaPart.Delete();
                      }
+                  }
+                  else
+                  {
+                     teklaPart.Delete();
+                     return false;
                   }
                }
             }
@@ -429,8 +435,8 @@ namespace PribeDex.Tekla
 
       /// <summary>
       /// Builds the model object for a part. If its id already selects an object of the same kind,
-      /// that object is reused and overwritten; otherwise a new one is made, and only then are name
-      /// and prefixes set from the part.
+      /// that object is reused and overwritten; otherwise a new one is made, and only then are type,
+      /// name and prefixes set from the part.
       /// </summary>
       private TeklaModel.Part MakeTeklaPart( Model.Part part )
       {
@@ -461,6 +467,7 @@ namespace PribeDex.Tekla
             if( teklaContour == null )
             {
                teklaContour = new TeklaModel.ContourPlate();
+               teklaContour.Type = Transfer( contour.Type );
                teklaContour.Name = contour.Name;
                teklaContour.AssemblyNumber.Prefix = contour.PrefixAssembly;
                teklaContour.PartNumber.Prefix = contour.PrefixPart;
