@@ -245,6 +245,16 @@ namespace StruXmlImport.Tests
 
             Assert.All(ModelObjects().OfType<TS.Beam>(), b => Assert.Equal("S235JR", b.Material.MaterialString));
             Assert.Equal(2, ModelObjects().OfType<TS.Beam>().Count());
+
+            // A pair set while automatic mapping is on leaves the project's own map file as it was.
+            manager.AutoMaterialMap = false;
+            manager.SetMaterialMap("Concrete, C25/30", "C25/30");
+            manager.AutoMaterialMap = true;
+            manager.SetMaterialMap("Steel, S 235", "S355JR");
+            manager.AutoMaterialMap = false;
+            manager.LoadStruXmlFile(TestFiles.Model, CancellationToken.None);
+            Assert.Equal("C25/30", manager.MaterialMap.Map("Concrete, C25/30"));
+            Assert.Null(manager.MaterialMap.Map("Steel, S 235"));
         }
     }
 }

@@ -66,6 +66,9 @@ namespace PribeDex.Tekla.StruXmlImport
 				// Null clears it. A value with an empty Guid is ignored.
 				if (value == null) {
 					this[actualStruXmlMaterial] = null;
+					NotifyPropertyChanged("ActualStruXmlMaterial");
+					NotifyPropertyChanged("StruXmlChanges");
+					NotifyPropertyChanged("StruXmlMaterialChanges");
 				} else if (value.Guid != Guid.Empty) {
 					this[actualStruXmlMaterial] = value.Copy(Repository, true);
 					NotifyPropertyChanged("ActualStruXmlMaterial");
@@ -82,6 +85,9 @@ namespace PribeDex.Tekla.StruXmlImport
 			set {
 				if (value == null) {
 					this[actualStruXmlSection] = null;
+					NotifyPropertyChanged("ActualStruXmlSection");
+					NotifyPropertyChanged("StruXmlChanges");
+					NotifyPropertyChanged("StruXmlSectionChanges");
 				} else if (value.Guid != Guid.Empty) {
 					this[actualStruXmlSection] = value.Copy(Repository, true);
 					NotifyPropertyChanged("ActualStruXmlSection");

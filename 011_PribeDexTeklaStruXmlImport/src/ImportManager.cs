@@ -731,9 +731,9 @@ namespace PribeDex.Tekla.StruXmlImport
                 borderTempPoint02.Add(beam.BoundingBox[7]);
                 borderTempPoint02.Add(beam.BoundingBox[3]);
 
-                // Parsing and printing the width again uses the current culture, so "200.5" may
-                // come out as "200,5".
-                var tWidthStr = Convert.ToString(Convert.ToDouble(widthStr));
+                // The width is parsed and printed again with the invariant culture, as it was
+                // written, so "200.5" stays "200.5".
+                var tWidthStr = Convert.ToString(Convert.ToDouble(widthStr, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 
                 // Depth: behind
                 Contour borderContour03 = new Contour(ImportData.Repository);
@@ -1255,11 +1255,12 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <param name="teklaMaterial"></param>
         public void SetMaterialMap(string struXmlMaterial, string teklaMaterial)
         {
-            // The pair is written to whichever map MaterialMap returns, yet always saved under the
-            // project map file name, also when auto mapping is on.
-            MaterialMap.SetPair(struXmlMaterial, teklaMaterial);
+            // The pair is written to whichever map MaterialMap returns; only the project map is
+            // saved under the project map file name.
+            var map = MaterialMap;
+            map.SetPair(struXmlMaterial, teklaMaterial);
             var fileName = DataFilePath(materialMapFileName);
-            if (!MaterialMap.Save(fileName))
+            if (map == materialMap && !map.Save(fileName))
             {
                 progr.Evn(errorSavingMaterialMaps, fileName);
             }
@@ -1272,9 +1273,10 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <param name="teklaProfile"></param>
         public void SetSectionMap(string struXmlSection, string teklaProfile)
         {
-            SectionMap.SetPair(struXmlSection, teklaProfile);
+            var map = SectionMap;
+            map.SetPair(struXmlSection, teklaProfile);
             var fileName = DataFilePath(sectionMapFileName);
-            if (!SectionMap.Save(fileName))
+            if (map == sectionMap && !map.Save(fileName))
             {
                 progr.Evn(errorSavingSectionMaps, fileName);
             }
@@ -1334,7 +1336,7 @@ namespace PribeDex.Tekla.StruXmlImport
         private bool LoadMapping(string fileName, string allMapFilename, ref Mapping maps, ref Mapping allMaps)
         {
             // The shared map from the application data folder is loaded first; if it throws the
-            // method returns false at once and the project map is left as it was.
+            // shared map is left as it was, the project map still loads, and false is returned.
             var result = true;
 
             if (File.Exists(allMapFilename))
@@ -1350,7 +1352,7 @@ namespace PribeDex.Tekla.StruXmlImport
                 }
                 catch (Exception)
                 {
-                    return false;
+                    result = false;
                 }
             }
 
@@ -2695,6 +2697,7 @@ namespace PribeDex.Tekla.StruXmlImport
             }
             catch
             {
+                progr.Evn(importingObjectsCompletedWithError);
             }
 
             return result;
@@ -2733,9 +2736,10 @@ namespace PribeDex.Tekla.StruXmlImport
                 return false;
             }
 
-            // Reached only when at least one of axes or storeys is non-null, but Count() is called
-            // on both, so a single null argument throws; the public ImportItems overload catches
-            // this and returns false.
+            // Reached only when at least one of axes or storeys is non-null; a null one counts as
+            // empty.
+            axes = axes ?? Enumerable.Empty<Formats.StruXml.Axis>();
+            storeys = storeys ?? Enumerable.Empty<Formats.StruXml.Storey>();
             if (axes.Count() < 1 && storeys.Count() < 1)
             {
                 progr.Evn(noValidAxesForImport);
