@@ -51,6 +51,7 @@ namespace PribeDex.Tekla.StruXmlImport
       }
       catch (Exception)
       {
+        Log.ErrorMessage(Properties.Resources.LoadingStruXmlFileFailed);
       }
       // Reached when the load reports failure or throws.
       isFileLoaded = false;
@@ -559,11 +560,11 @@ namespace PribeDex.Tekla.StruXmlImport
 
         // no pair selected?
         if (pair == null)
-          return;
+          continue;
 
         // user has not set both names?
         if (string.IsNullOrEmpty(pair.StruXmlName) || string.IsNullOrEmpty(pair.TeklaName))
-          return;
+          continue;
 
         // Each selected pair asks for its own confirmation and is added to the material or section
         // database according to its type.

@@ -364,9 +364,8 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 				foreach (ImportItemView viewItem in SelectedItems)
 				{
 					progr.Ratio = i++ / cnt;
-					// This uses Data directly rather than GetOrInitData, so an item reaching this
-					// line must already have data.
-					viewItem.Item.Data.IsIgnored = false;
+					// GetOrInitData creates the item data if it is absent, as in IgnoreItems.
+					viewItem.Item.GetOrInitData ().IsIgnored = false;
 				}
 
 				manager.SaveImportData ();

@@ -92,12 +92,16 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
         /// <summary>
         /// The view is first removed from this whole subtree, so it ends up in at most one filter.
-        /// This filter is tried before its children, and the first match wins. Returns the filter
+        /// This filter is tried before its children, and the first match wins. A checked filter
+        /// that the removal empties and that takes the view back stays checked. Returns the filter
         /// that took the view, or null.
         /// </summary>
         public ImportItemFilter AddToRelevant(ImportItemView view)
         {
             int prenum = this.Number;
+            var subtree = new List<ImportItemFilterView>();
+            AddTo(subtree);
+            var wereChecked = subtree.FindAll(f => f.IsChecked == true);
             Remove(view);
             ImportItemFilter addedTo	= null;
 			if (Filter.AddIfRelevant(view)){
@@ -117,6 +121,11 @@ namespace PribeDex.Tekla.StruXmlImport.UI
             if (this.Number > 0 && prenum == 0 && Filter.IsPrimary)
             {
                 this.IsChecked = true;
+            }
+            foreach (var f in wereChecked)
+            {
+                if (f.Number > 0 && f.IsChecked == false)
+                    f.IsChecked = true;
             }
 			return addedTo;
 		}

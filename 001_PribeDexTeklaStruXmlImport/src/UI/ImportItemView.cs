@@ -270,24 +270,23 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
     public bool IsCreating
     { 
-      // This reads the cached field struXmlChanges, not the property. It assumes StruXmlChanges
-      // has already been read since the last reset, otherwise the field is null.
+      // Reads the StruXmlChanges property, which builds the comparison again after a reset.
       get { return IsNew || (
-                  struXmlChanges.Result == DChangeValue.Match &&  TeklaChanges.Result == DChangeValue.Deleted ||
-                  struXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Deleted); }
+                  StruXmlChanges.Result == DChangeValue.Match &&  TeklaChanges.Result == DChangeValue.Deleted ||
+                  StruXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Deleted); }
     }
 
     public bool IsModifying 
     { 
-      // Relies on the cached struXmlChanges field in the same way as IsCreating.
-      get { return (struXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Match ||
-                   struXmlChanges.Result == DChangeValue.Match  && TeklaChanges.Result == DChangeValue.Changed ||
-                   struXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Changed); }
+      // Reads the StruXmlChanges property in the same way as IsCreating.
+      get { return (StruXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Match ||
+                   StruXmlChanges.Result == DChangeValue.Match  && TeklaChanges.Result == DChangeValue.Changed ||
+                   StruXmlChanges.Result == DChangeValue.Changed && TeklaChanges.Result == DChangeValue.Changed); }
     }
 
     public bool IsDeleting 
-      { get { return (struXmlChanges.Result == DChangeValue.Deleted && TeklaChanges.Result == DChangeValue.Match ||
-                     struXmlChanges.Result == DChangeValue.Deleted && TeklaChanges.Result == DChangeValue.Changed); } }
+      { get { return (StruXmlChanges.Result == DChangeValue.Deleted && TeklaChanges.Result == DChangeValue.Match ||
+                     StruXmlChanges.Result == DChangeValue.Deleted && TeklaChanges.Result == DChangeValue.Changed); } }
 
     /// <summary>
     /// The checks run in the order delete, modify, create, and the first match decides the log
