@@ -24,11 +24,12 @@ namespace PribeDex.Interop
 
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
-            // A blank Tekla name is refused and closes the dialog as cancelled.
+            // A blank Tekla name is refused and the dialog stays open for a new name.
             bool valid = teklaMaterialName.Text.Trim() != "";
             if (!valid)
             {
                 MessageBox.Show("Invalid Tekla material name!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
             DialogResult = valid;
         }

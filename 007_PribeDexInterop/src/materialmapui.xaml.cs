@@ -386,7 +386,8 @@ namespace PribeDex.Interop
         /// <summary>
         /// A null path asks the user for a file; cancelling returns true and changes nothing. The
         /// library is rebuilt from scratch, so an import replaces the previous library rather than
-        /// merging into it.
+        /// merging into it. A chosen file that gives no materials is refused with a warning and
+        /// the library is kept.
         /// </summary>
         private bool ImportMaterialDb(string materialMapPath)
         {
@@ -402,6 +403,13 @@ namespace PribeDex.Interop
                 materialMapPath = openFileDialog.FileName;
             }
 
+            database material_database = database.Load(materialMapPath, false);
+            if (matDb != null && (material_database == null || material_database.materials == null || material_database.materials.material == null || material_database.materials.material.Count == 0))
+            {
+                MessageBox.Show("The material library could not be loaded!", "Warning!", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return false;
+            }
+
             matDb = new database();
             if (matDb.materials == null)
             {
@@ -411,10 +419,8 @@ namespace PribeDex.Interop
             {
                 matDb.materials.material = new List<material_type>();
             }
-            // If the file can't be loaded or has no materials, an empty library is saved over the
-            // user copy.
-            database material_database = database.Load(materialMapPath, false);
-
+            // At the first load, a user copy that can't be loaded or has no materials gives an
+            // empty library, which is saved.
             if (material_database != null && material_database.materials != null && material_database.materials.material != null)
             {
                 foreach (material_type mat in material_database.materials.material)
@@ -426,11 +432,14 @@ namespace PribeDex.Interop
 
             string filename = MaterialDbPath();
             matDb.Save(filename);
-            // The map is reloaded from the saved map file, so unsaved in-memory map edits are
-            // replaced.
-            matMap = new MaterialMap();
-            string mapFilename = MaterialMapPath();
-            matMap.Load(mapFilename);
+            // The map is loaded from the saved map file at the first load only, so a later import
+            // keeps the map with its unsaved edits.
+            if (matMap == null)
+            {
+                matMap = new MaterialMap();
+                string mapFilename = MaterialMapPath();
+                matMap.Load(mapFilename);
+            }
             SetupMatMapView();
             SetupMatDbView();
             return true;
@@ -540,6 +549,7 @@ namespace PribeDex.Interop
                 MaterialMap.Pair newPair = new MaterialMap.Pair(foreign, native);
 
                 matMap.Pairs.Add(newPair);
+                IsSaved = false;
             }
             UpdateMapView();
             return true;
@@ -567,10 +577,9 @@ namespace PribeDex.Interop
 
         private void addButton_Click(object sender, RoutedEventArgs e)
         {
+            // A refused assign leaves the saved state as it is.
             if (addNewMaterial())
                 IsSaved = false;
-            else
-                IsSaved = true;
         }
 
         private void removeButton_Click(object sender, RoutedEventArgs e)
