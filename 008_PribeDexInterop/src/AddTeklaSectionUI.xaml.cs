@@ -28,11 +28,12 @@ namespace PribeDex.Interop
         {
             bool flag = true;
 
-            // Whitespace-only names count as blank.
+            // Whitespace-only names count as blank, and the dialog stays open for a new name.
             if (teklaSectionName.Text.Trim() == "")
             {
                 MessageBox.Show("Invalid Tekla section name!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
                 flag = false;
+                return;
             }
 
             // Setting DialogResult closes the window and returns this value from ShowDialog; it

@@ -403,14 +403,19 @@ namespace PribeDex.Interop
             dlg.Filter = filter;
             if (dlg.ShowDialog() == false) return;
 
-            // The imported file replaces the library rather than merging into it. If the file
-            // gives no sections, the library ends up empty and that empty library is saved over
-            // the user copy.
+            // The imported file replaces the library rather than merging into it. A file that gives
+            // no sections is refused with a warning and the library is kept.
+            var importedSecDb = database.Load(dlg.FileName);
+            if (importedSecDb == null || importedSecDb.sections == null || importedSecDb.sections.section == null || importedSecDb.sections.section.Count == 0)
+            {
+                MessageBox.Show("The section library could not be loaded!", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
+
             this.secDb = new database();
             if (this.secDb.sections == null) this.secDb.sections = new databaseSections();
             if (this.secDb.sections.section == null) this.secDb.sections.section = new List<section_type>();
 
-            var importedSecDb = database.Load(dlg.FileName);
             if (importedSecDb != null && importedSecDb.sections != null && importedSecDb.sections.section != null)
             {
                 foreach (var sec in importedSecDb.sections.section)
@@ -465,9 +470,9 @@ namespace PribeDex.Interop
 
         private void addButton_Click(object sender, RoutedEventArgs e)
         {
-            // The Save button turns red only when something was assigned.
+            // The Save button turns red only when something was assigned; a refused assign leaves
+            // it as it is.
             if (addNewSections()) IsSaved = false;
-            else IsSaved = true;;
         }
 
         private void removeButton_Click(object sender, RoutedEventArgs e)
@@ -686,6 +691,7 @@ namespace PribeDex.Interop
                 var sndS = new SectionMap.Section(iP.SecondName.Value, iP.SecondGuid);
                 var nP = new SectionMap.Pair(fs, sndS);
                 this.secMap.Pairs.Add(nP);
+                IsSaved = false;
             }
                        
             return true;
