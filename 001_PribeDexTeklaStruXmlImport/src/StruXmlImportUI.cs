@@ -68,7 +68,8 @@ namespace PribeDex.Tekla.StruXmlImport
     public bool IsMapEnabled
     {
       get { return isMapEnabled; }
-      set { isMapEnabled = value; isMapEnabled = (bool) !AutoMatMapRadioButton.IsChecked; }
+      // The map is enabled when asked and automatic mapping is off.
+      set { isMapEnabled = value && (bool) !AutoMatMapRadioButton.IsChecked; }
     }
 
     public event PropertyChangedEventHandler PropertyChanged;
