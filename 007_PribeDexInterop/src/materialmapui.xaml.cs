@@ -577,9 +577,9 @@ namespace PribeDex.Interop
 
         private void addButton_Click(object sender, RoutedEventArgs e)
         {
-            // A refused assign leaves the saved state as it is.
-            if (addNewMaterial())
-                IsSaved = false;
+            // addNewMaterial marks the map unsaved for each pair it assigns; a refused assign
+            // leaves the saved state as it is.
+            addNewMaterial();
         }
 
         private void removeButton_Click(object sender, RoutedEventArgs e)

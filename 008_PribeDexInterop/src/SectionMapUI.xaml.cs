@@ -470,9 +470,9 @@ namespace PribeDex.Interop
 
         private void addButton_Click(object sender, RoutedEventArgs e)
         {
-            // The Save button turns red only when something was assigned; a refused assign leaves
-            // it as it is.
-            if (addNewSections()) IsSaved = false;
+            // The Save button turns red only when something was assigned: addNewSections marks the
+            // map unsaved for each pair it assigns, and a refused assign leaves it as it is.
+            addNewSections();
         }
 
         private void removeButton_Click(object sender, RoutedEventArgs e)
