@@ -10,7 +10,7 @@ namespace PribeDex
         void Evn(Guid id, params object[] prm);
 
         /// <summary>
-        /// РЎРєРѕР»СЊРєРѕ РїСЂРѕРґРІРёРЅСѓР»СЃСЏ
+        /// Сколько продвинулся
         /// </summary>
         double Ratio { get; set; }
     }

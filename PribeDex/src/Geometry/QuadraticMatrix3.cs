@@ -3,17 +3,17 @@ using System.Collections.Generic;
 namespace PribeDex.Geometry
 {
     /// <summary>
-    /// РњР°С‚СЂРёС†Р° СЂР°Р·РјРµСЂРѕРј 3x3
+    /// Матрица размером 3x3
     /// </summary>
     public class QuadraticMatrix3
     {
         /// <summary>
-        /// Р—РЅР°С‡РµРЅРёСЏ РјР°С‚СЂРёС†С‹
+        /// Значения матрицы
         /// </summary>
         public double[,] values;
 
         /// <summary>
-        /// РЎРѕР·РґР°С‚СЊ РЅСѓР»РµРІСѓСЋ РјР°С‚СЂРёС†Сѓ
+        /// Создать нулевую матрицу
         /// </summary>
         public QuadraticMatrix3()
         {
@@ -21,7 +21,7 @@ namespace PribeDex.Geometry
         }
 
         /// <summary>
-        /// РЎРѕР·РґР°С‚СЊ РјР°С‚СЂРёС†Сѓ РїРѕ 3 РІРµРєС‚РѕСЂР°Рј
+        /// Создать матрицу по 3 векторам
         /// </summary>
         public QuadraticMatrix3(Point3D x, Point3D y, Point3D z)
         {
@@ -31,7 +31,7 @@ namespace PribeDex.Geometry
         }
 
         /// <summary>
-        /// РЎРѕР·РґР°С‚СЊ РјР°С‚СЂРёС†Сѓ РїРѕ 9 Р·РЅР°С‡РµРЅРёСЏРј
+        /// Создать матрицу по 9 значениям
         /// </summary>
         public QuadraticMatrix3(double xX, double xY, double xZ,
                                  double yX, double yY, double yZ,
@@ -111,7 +111,7 @@ namespace PribeDex.Geometry
         }
 
         /// <summary>
-        /// РџРѕР»СѓС‡РёС‚СЊ СЃС‚СЂРѕРєСѓ
+        /// Получить строку
         /// </summary>
         public Point3D this[int i]
         {
@@ -127,7 +127,7 @@ namespace PribeDex.Geometry
         }
 
         /// <summary>
-        /// РџРѕР»СѓС‡РёС‚СЊ СЌР»РµРјРµРЅС‚
+        /// Получить элемент
         /// </summary>
         public double this[int i, int j]
         {
@@ -149,7 +149,7 @@ namespace PribeDex.Geometry
             return m3d;
         }
 
-        // РЈРјРЅРѕР¶РµРЅРёРµ РјР°С‚СЂРёС†С‹ РЅР° РІРµРєС‚РѕСЂ
+        // Умножение матрицы на вектор
         public static Point3D operator *(QuadraticMatrix3 m, Point3D v)
         {
             return new Point3D(
@@ -158,7 +158,7 @@ namespace PribeDex.Geometry
                 m[2, 0]*v.X + m[2, 1]*v.Y + m[2, 2]*v.Z);
         }
 
-        // РЈРјРЅРѕР¶РµРЅРёРµ РјР°С‚СЂРёС†С‹ РЅР° С‡РёСЃР»Рѕ
+        // Умножение матрицы на число
         public static QuadraticMatrix3 operator /(QuadraticMatrix3 m, double d)
         {
             // Multiplies by the reciprocal; d = 0 yields infinite or NaN entries.
@@ -178,7 +178,7 @@ namespace PribeDex.Geometry
         }
 
         /// <summary>
-        /// Р•РґРёРЅРёС‡РЅР°СЏ РјР°С‚СЂРёС†Р°
+        /// Единичная матрица
         /// </summary>
         public static QuadraticMatrix3 IdentityMatrix
         {
