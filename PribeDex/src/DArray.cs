@@ -36,7 +36,7 @@ namespace PribeDex
     /// Reads the integer-keyed properties from the repository and sorts them, so gaps are possible,
     /// for example 0, 2, 5.
     /// </summary>
-    public IList<int> IntIndexes { get { return Repository.GetPropertyNames(Id).ToList().Where(n => n.Index is int).Select(n => (int)n.Index).OrderBy(i => i).ToList(); } }
+    public IList<int> IntIndexes { get { return Repository.GetPropertyNames(Id).Where(n => n.Index is int).Select(n => (int)n.Index).OrderBy(i => i).ToList(); } }
 
     public IList<DObject> AsList { get { return IntIndexes.Select(i => this[i]).ToList(); } }
 

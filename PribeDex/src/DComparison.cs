@@ -323,7 +323,6 @@ namespace PribeDex
       var subResults = comp.SubResults;
       var subIndent = indent + "    ";
       foreach (IDProp prop in subResults.Keys) {
-        var key = prop.Index.ToString();
         foreach (var subCompare in subResults[prop]) {
           DebugOne(text, prop.ToString(), subCompare, subIndent);
         }

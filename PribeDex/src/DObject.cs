@@ -44,7 +44,7 @@ namespace PribeDex
 		public Guid DObjectType
 		{
 			get { return (Guid)this[TypeProp]; }
-			set { this[TypeProp] = (DObject)value; }
+			set { this[TypeProp] = value; }
 		}
 
 		public virtual string Value 
@@ -231,9 +231,9 @@ namespace PribeDex
 		public static DComparison Compare<T>(IList<T> one, IList<T> other, Func<T> nullItem) where T : DObject
 		{
 			// Empty lists are treated as absent for the existence check.
-			IList<T> oneL = one == null || one.Count < 1 ? null : one;
-			object oneO = other == null || other.Count < 1 ? null : other;
-			DComparison comparison = new DComparison(oneL, oneO) { SelfCheckExistenceOnly = true };
+			IList<T> oneList = one == null || one.Count < 1 ? null : one;
+			IList<T> otherList = other == null || other.Count < 1 ? null : other;
+			DComparison comparison = new DComparison(oneList, otherList) { SelfCheckExistenceOnly = true };
 			// n is the larger of both counts; positions beyond the shorter list compare against
 			// nullItem().
 			int n = one == null ? 0 : one.Count();
@@ -263,7 +263,6 @@ namespace PribeDex
 			Guid newObj = into.NewObject();
 			string value = from.GetObjectValue(oldObj);
 			into.SetObjectValue(newObj, value);
-			into.GetObjectValue(newObj);
 			// Registered before recursing so a cycle back to oldObj finds its copy instead of
 			// recursing forever.
 			copyMap[oldObj] = newObj;

@@ -142,8 +142,8 @@ namespace PribeDex
     public static bool WriteXml(this IRepository repository, Stream stream, params IDObject[] objects)
     {
       try {
-        var form = new XmlWriterSettings() { Indent = true };
-        using (XmlWriter writer = XmlWriter.Create(stream, form)) {
+        var settings = new XmlWriterSettings() { Indent = true };
+        using (XmlWriter writer = XmlWriter.Create(stream, settings)) {
           writer.WriteStartDocument();
           writer.WriteStartElement("OBJSET");
 
@@ -231,8 +231,8 @@ namespace PribeDex
 
         // Now setup all properties ...
         foreach (var p in admin.properties) {
-          // Keys are element and attribute names; the cast uses the implicit string conversion.
-          DStringProp prop = (DStringProp)p.Key;
+          // Keys are element and attribute names, taken through the implicit string conversion.
+          DStringProp prop = p.Key;
           // One child with a name is set directly; repeated names become a DArray indexed 0, 1, 2
           // in document order.
           if (p.Value.Count == 1) {
