@@ -43,8 +43,8 @@ namespace StruXmlImport.Tests
             var slabs = db.Slabs;
             Assert.Equal(new[] { Slab.SlabTypes.Plate, Slab.SlabTypes.Wall }, slabs.Select(s => s.Type).ToArray());
             var plate = slabs[0].SlabPart;
-            Assert.Equal(2, plate.Contour.Count);
-            Assert.Equal(4, plate.Contour[1].Edges.Count);
+            Assert.Equal(2, plate.Contours.Count);
+            Assert.Equal(4, plate.Contours[1].Edges.Count);
             Assert.Equal(SlabPart.AlignmentTypes.center, plate.Alignment);
             Assert.Equal(0.2, plate.MaximumDefinedThickness);
             Assert.Equal(2, slabs[1].SlabPart.Thickness.Count);

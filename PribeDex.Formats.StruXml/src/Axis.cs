@@ -44,7 +44,7 @@ namespace PribeDex.Formats.StruXml
         /// <summary>
         /// Compares only the plan (X, Y) projections of both axes, so Z differences are ignored.
         /// </summary>
-        public bool isParallel(DObject other)
+        public bool IsParallel(DObject other)
         {
             // A non-axis object is never parallel.
             if (!IsIt(other))

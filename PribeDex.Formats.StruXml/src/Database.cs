@@ -11,26 +11,26 @@ namespace PribeDex.Formats.StruXml
     public class Database : DObject
     {
 
-        private static readonly DStringProp guid = (DStringProp)"guid";
-        private static readonly DStringProp struXmlVersion = (DStringProp)"struxml_version";
-        private static readonly DStringProp entities = (DStringProp)"entities";
+        private static readonly DStringProp guid = "guid";
+        private static readonly DStringProp struXmlVersion = "struxml_version";
+        private static readonly DStringProp entities = "entities";
 
-        private static readonly DStringProp sections = (DStringProp)"sections";
-        private static readonly DStringProp section = (DStringProp)"section";
-        private static readonly DStringProp complexSection = (DStringProp)"complex_section";
+        private static readonly DStringProp sections = "sections";
+        private static readonly DStringProp section = "section";
+        private static readonly DStringProp complexSection = "complex_section";
 
-        private static readonly DStringProp materials = (DStringProp)"materials";
-        private static readonly DStringProp material = (DStringProp)"material";
-        private static readonly DStringProp complexMaterial = (DStringProp)"complex_material";
+        private static readonly DStringProp materials = "materials";
+        private static readonly DStringProp material = "material";
+        private static readonly DStringProp complexMaterial = "complex_material";
 
-        private static readonly DStringProp bar = (DStringProp)"bar";
-        private static readonly DStringProp slab = (DStringProp)"slab";
+        private static readonly DStringProp bar = "bar";
+        private static readonly DStringProp slab = "slab";
 
-        private static readonly DStringProp axes = (DStringProp)"axes";
-        private static readonly DStringProp axis = (DStringProp)"axis";
+        private static readonly DStringProp axes = "axes";
+        private static readonly DStringProp axis = "axis";
 
-        private static readonly DStringProp storeys = (DStringProp)"storeys";
-        private static readonly DStringProp storey = (DStringProp)"storey";
+        private static readonly DStringProp storeys = "storeys";
+        private static readonly DStringProp storey = "storey";
 
 
         public Guid Guid { get { return (Guid)this[guid]; } }

@@ -13,14 +13,14 @@ namespace PribeDex.Formats.StruXml
     {
         public enum EdgeType { Unknown, Line, Arc, Parabolic, Spline, Polyline, Circle };
 
-        private static readonly DStringProp point = (DStringProp)"point";
-        private static readonly DStringProp normal = (DStringProp)"normal";
-        private static readonly DStringProp xAxis = (DStringProp)"x_axis";
-        private static readonly DStringProp edgeConnection = (DStringProp)"edge_connection";
-        private static readonly DStringProp type = (DStringProp)"type";
-        private static readonly DStringProp radius = (DStringProp)"radius";
-        private static readonly DStringProp startAngle = (DStringProp)"start_angle";
-        private static readonly DStringProp endAngle = (DStringProp)"end_angle";
+        private static readonly DStringProp point = "point";
+        private static readonly DStringProp normal = "normal";
+        private static readonly DStringProp xAxis = "x_axis";
+        private static readonly DStringProp edgeConnection = "edge_connection";
+        private static readonly DStringProp type = "type";
+        private static readonly DStringProp radius = "radius";
+        private static readonly DStringProp startAngle = "start_angle";
+        private static readonly DStringProp endAngle = "end_angle";
 
         private const string lineType = "line";
         private const string arcType = "arc";

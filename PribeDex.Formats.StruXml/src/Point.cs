@@ -12,7 +12,7 @@ namespace PribeDex.Formats.StruXml
         protected Func<double, double> rounding;
 
 
-        public static readonly DStringProp x = (DStringProp)"x";
+        public static readonly DStringProp x = "x";
 
         public double X
         {
@@ -48,7 +48,7 @@ namespace PribeDex.Formats.StruXml
 
     public class Point2D : Point1D
     {
-        public static readonly DStringProp y = (DStringProp)"y";
+        public static readonly DStringProp y = "y";
 
         public double Y
         {
@@ -83,7 +83,7 @@ namespace PribeDex.Formats.StruXml
     public class Point3D : Point2D
     {
 
-        private static readonly DStringProp z = (DStringProp)"z";
+        private static readonly DStringProp z = "z";
 
 
         public double Z
@@ -154,9 +154,9 @@ namespace PribeDex.Formats.StruXml
         {
             DComparison result = CompareExistence(this, other);
             Point3DArray castedOther = new Point3DArray(other);
-            var Indexes = this.IntIndexes;
+            var indexes = this.IntIndexes;
             var castedOtherIndexes = castedOther.IntIndexes;
-            var unionOfIndexes = Indexes.Union(castedOtherIndexes);
+            var unionOfIndexes = indexes.Union(castedOtherIndexes);
             foreach (int i in unionOfIndexes)
             {
                 result.Add((DIntProp)i, this[i].Compare(castedOther[i]));

@@ -37,9 +37,9 @@ namespace PribeDex.Formats.StruXml
         /// <summary>
         /// Never matched; "unknown" falls to the default Unknown like any other unrecognised text.
         /// </summary>
-        private const string typeAlignmentUnKnown = "unknown";
+        private const string typeAlignmentUnknown = "unknown";
 
-        public IList<Contour> Contour
+        public IList<Contour> Contours
         {
             get
             {
@@ -176,7 +176,7 @@ namespace PribeDex.Formats.StruXml
 
             // Contours are compared in list order, with an empty contour standing in for a missing
             // one.
-            comparison.Add(contour, DObject.Compare(Contour, slabPart.Contour, () => { return new Contour(DObject.Null); }));
+            comparison.Add(contour, DObject.Compare(Contours, slabPart.Contours, () => { return new Contour(DObject.Null); }));
             comparison.Add(thickness, new DComparison(MaximumDefinedThickness, slabPart.MaximumDefinedThickness));
             comparison.Add(alignment, new DComparison(Alignment, slabPart.Alignment));
             // Reads the offset directly, so an absent align_offset may fail here.

@@ -45,7 +45,6 @@ namespace PribeDex.Formats.StruXml
         {
             // Only existence is compared; no storey field is added to the result.
             DComparison comparison = DObject.CompareExistence(this, other);
-            Storey st = new Storey(other);
 
             return comparison;
         }

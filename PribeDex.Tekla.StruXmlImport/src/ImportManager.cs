@@ -232,13 +232,13 @@ namespace PribeDex.Tekla.StruXmlImport
             Position teklaPosition = EvaluateSlabPosition(slab);
 
             // The first contour is the outline; later contours are holes.
-            if (slabPart.Contour.Count < 1)
+            if (slabPart.Contours.Count < 1)
             {
                 progr.Evn(invalidSlabGeometry);
                 return null;
             }
 
-            IList<Formats.StruXml.Contour> contourList = slabPart.Contour;
+            IList<Formats.StruXml.Contour> contourList = slabPart.Contours;
 
             Contour teklaContour = ConvertContour(contourList[0]);
             if (teklaContour == null)
@@ -403,10 +403,10 @@ namespace PribeDex.Tekla.StruXmlImport
 
             beam.Position.Depth = Tekla.Model.Position.DepthEnum.FRONT;
 
-            beam.Contour = ConvertContour(slabPart.Contour[0]);
+            beam.Contour = ConvertContour(slabPart.Contours[0]);
 
             var tBound = new BoundingBox3D();
-            foreach (var edge in slabPart.Contour[0].Edges)
+            foreach (var edge in slabPart.Contours[0].Edges)
             {
                 foreach (var point in edge.Points)
                 {
@@ -644,9 +644,9 @@ namespace PribeDex.Tekla.StruXmlImport
 
             // HoleContours as slabs
             // Making for each hole (except the surround contour, since it belongs to the other list).
-            for (int i = 1; i < slabPart.Contour.Count; i++)
+            for (int i = 1; i < slabPart.Contours.Count; i++)
             {
-                Contour holderContour = ConvertContour(slabPart.Contour[i]);
+                Contour holderContour = ConvertContour(slabPart.Contours[i]);
 
                 // Holes are doubled with low plate settings and holes with circles
                 if (holderContour != null)
@@ -654,12 +654,12 @@ namespace PribeDex.Tekla.StruXmlImport
                     povit.Add(MakeHoleSlab(holderContour, beam, middleDepth, widthStr));
                 }
 
-                foreach (var edge in slabPart.Contour[i].Edges)
+                foreach (var edge in slabPart.Contours[i].Edges)
                 {
                     // Hole is a beam
                     if (edge.Type == Edge.EdgeType.Circle)
                     {
-                        povit.Add(MakeHoleBeam(slabPart.Contour[i], beam, edge));
+                        povit.Add(MakeHoleBeam(slabPart.Contours[i], beam, edge));
                     }
                 }
             }
