@@ -53,7 +53,7 @@ namespace PribeDex.Interop.StruXml
                     schemaSet.Add(XmlSchema.Read(schemaFile, ValidationEventHandler));
             }
 
-            // Build XmlReaderSettings with the all schemes
+            // Build XmlReaderSettings with all the schemas
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.ValidationType = ValidationType.Schema;
             settings.Schemas = schemaSet;
@@ -62,7 +62,7 @@ namespace PribeDex.Interop.StruXml
             settings.ValidationFlags = XmlSchemaValidationFlags.ReportValidationWarnings | XmlSchemaValidationFlags.ProcessIdentityConstraints;
             settings.ValidationEventHandler += new ValidationEventHandler(ValidationEventHandler);
 
-            // Read XmlReader with above settings to validate schemes
+            // Read XmlReader with above settings to validate against the schemas
             using (XmlReader reader = XmlReader.Create(documentToValidate, settings))
             {
                 // Reading to the end is what runs the validation; nothing is kept, and any schema

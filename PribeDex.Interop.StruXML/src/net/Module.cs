@@ -151,7 +151,7 @@ namespace PribeDex.Interop.StruXML.net
         /// <summary>
         /// Saves the current StruXML database to a file.
         /// </summary>
-        /// <param name="filePath">Excact location/name of the file.</param>
+        /// <param name="filePath">Exact location/name of the file.</param>
         public bool Save(string filePath)
         {
             try
