@@ -3,7 +3,7 @@ namespace PribeDex.Interop.MatViewModel
     public class Node
     {
         public const string StatusNoPair = "nopair";
-        public const string StatusWongPair = "wrongpair";
+        public const string StatusWrongPair = "wrongpair";
 
         protected Observed<string> status = new Observed<string>();
         public Observed<string> Status

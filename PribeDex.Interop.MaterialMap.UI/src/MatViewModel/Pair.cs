@@ -31,7 +31,7 @@ namespace PribeDex.Interop.MatViewModel
             // status.
             if (!isGuidExists(SecondGuid))
             {
-                status.Value = StatusWongPair;
+                status.Value = StatusWrongPair;
                 return;
             }
 

@@ -198,11 +198,11 @@ namespace PribeDex.Interop
             if (matMap == null)
                 return;
 
-            foreach (string matChar in matNameList)
+            foreach (string matName in matNameList)
             {                
-                if (!(matMap.FindForeign(matChar, false).Count >= 1))
+                if (!(matMap.FindForeign(matName, false).Count >= 1))
                 {
-                    var newPair = new MaterialMap.Pair(new MaterialMap.Material(matChar, String.Empty));
+                    var newPair = new MaterialMap.Pair(new MaterialMap.Material(matName, String.Empty));
                     matMap.Pairs.Add(newPair);                   
                 }
             }
@@ -251,11 +251,11 @@ namespace PribeDex.Interop
                     string userFolder = MaterialMapDirPath();
                     Directory.CreateDirectory(userFolder);
 
-                    string []FactoryFiles = Directory.GetFiles(MaterialMapFactoryDirPath());
-                    foreach(string oneFile in FactoryFiles)
+                    string []factoryFiles = Directory.GetFiles(MaterialMapFactoryDirPath());
+                    foreach(string oneFile in factoryFiles)
                     {
-                        string TargetFile = userFolder +  Path.GetFileName(oneFile);
-                        File.Copy(oneFile, TargetFile);
+                        string targetFile = userFolder +  Path.GetFileName(oneFile);
+                        File.Copy(oneFile, targetFile);
                     }
                 }
             }
@@ -302,10 +302,10 @@ namespace PribeDex.Interop
             if (IsMatDbValid())
             {
                 Group concreteMats = new Group(concreteText);
-                Group SteelMats = new Group(steelText);
+                Group steelMats = new Group(steelText);
                 Group timberMats = new Group(timberText);
                 Group customMats = new Group(customText);
-                foreach (PribeDex.Interop.StruXML.net.material_type matType in matDb.materials.material)
+                foreach (material_type matType in matDb.materials.material)
                 {
                     Material mat = new Material();
                     mat.Name.Value = matType.name;
@@ -313,20 +313,20 @@ namespace PribeDex.Interop
                     // lowercase form. A malformed guid string throws here.
                     mat.Guid = (new Guid(matType.guid)).ToString();
                     // Materials whose Item is none of the four types are left out of the tree.
-                    Type type_type = matType.Item?.GetType();
-                    if (type_type == typeof(material_typeConcrete))
+                    Type itemType = matType.Item?.GetType();
+                    if (itemType == typeof(material_typeConcrete))
                     {
                         concreteMats.Nodes.Add(mat);
                     }
-                    else if (type_type == typeof(material_typeSteel))
+                    else if (itemType == typeof(material_typeSteel))
                     {
-                        SteelMats.Nodes.Add(mat);
+                        steelMats.Nodes.Add(mat);
                     }
-                    else if (type_type == typeof(material_typeTimber))
+                    else if (itemType == typeof(material_typeTimber))
                     {
                         timberMats.Nodes.Add(mat);
                     }
-                    else if (type_type == typeof(material_typeCustom))
+                    else if (itemType == typeof(material_typeCustom))
                     {
                         customMats.Nodes.Add(mat);
                     }
@@ -334,8 +334,8 @@ namespace PribeDex.Interop
                 // Empty groups are not shown.
                 if (concreteMats.Nodes.Count > 0)
                     MatView.Add(concreteMats);
-                if (SteelMats.Nodes.Count > 0)
-                    MatView.Add(SteelMats);
+                if (steelMats.Nodes.Count > 0)
+                    MatView.Add(steelMats);
                 if (timberMats.Nodes.Count > 0)
                     MatView.Add(timberMats);
                 if (customMats.Nodes.Count > 0)
@@ -488,7 +488,7 @@ namespace PribeDex.Interop
         /// </summary>
         private string getMatGuid(string matName)
         {
-            foreach (PribeDex.Interop.StruXML.net.material_type matType in matDb.materials.material)
+            foreach (material_type matType in matDb.materials.material)
             {
                 if (getMaterialType(matType.guid) + matType.name == matName)
                 {
@@ -517,7 +517,7 @@ namespace PribeDex.Interop
         /// </summary>
         private bool addNewMaterial(List<Pair> pairViews = null, bool isModify = false)
         {
-            if ((selMatNode == null && pairViews == null))
+            if (selMatNode == null && pairViews == null)
                 return false;
             // A library material may be mapped only once, so with several rows selected the first
             // row takes it and the next one hits the check and stops.
@@ -533,7 +533,7 @@ namespace PribeDex.Interop
                     var elementToRemove = matMap.Pairs.Find(item => item.Foreign.Name == iP.FirstName.Value);
                     matMap.Pairs.Remove(elementToRemove);
                 }
-                iP.SecondName.Value = (((isModify)) ? iP.SecondName.Value : mat);
+                iP.SecondName.Value = isModify ? iP.SecondName.Value : mat;
                     if (selMatNode != null && !isModify)
                     {
                         iP.SecondGuid = selMatNode.Guid;
@@ -630,24 +630,24 @@ namespace PribeDex.Interop
 
         private string getMaterialType(String guid)
         {
-            foreach (PribeDex.Interop.StruXML.net.material_type matType in matDb.materials.material)
+            foreach (material_type matType in matDb.materials.material)
             {
                 if (matType.guid == guid)
                 {
-                   Type type_type = matType.Item?.GetType();
-                   if (type_type == typeof(material_typeConcrete))
+                   Type itemType = matType.Item?.GetType();
+                   if (itemType == typeof(material_typeConcrete))
                    {
                         return concreteText;
                    }
-                   else if (type_type == typeof(material_typeSteel))
+                   else if (itemType == typeof(material_typeSteel))
                    {
                         return steelText;
                    }
-                   else if (type_type == typeof(material_typeTimber))
+                   else if (itemType == typeof(material_typeTimber))
                    {
                         return timberText;
                    }
-                   else if (type_type == typeof(material_typeCustom))
+                   else if (itemType == typeof(material_typeCustom))
                    {
                         // Custom materials are labelled "Custom" here but "General" in the tree,
                         // so complex names and guid lookups use "Custom".
@@ -685,7 +685,6 @@ namespace PribeDex.Interop
         /// </summary>
         private bool InsertTeklaMaterial(string firstName, string secondName, bool isModify = false)
         {
-            Node matView = new Node();
             Pair matViewPair = new Pair(IsGuidExists);
             matViewPair.FirstName.Value = firstName.Trim();
             matViewPair.SecondName.Value = secondName.Trim();
