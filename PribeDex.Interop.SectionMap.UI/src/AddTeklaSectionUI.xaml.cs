@@ -26,19 +26,16 @@ namespace PribeDex.Interop
 
         private void okButton_Click (object sender, RoutedEventArgs e)
         {
-            bool flag = true;
-
             // Whitespace-only names count as blank, and the dialog stays open for a new name.
             if (teklaSectionName.Text.Trim() == "")
             {
                 MessageBox.Show("Invalid Tekla section name!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
-                flag = false;
                 return;
             }
 
             // Setting DialogResult closes the window and returns this value from ShowDialog; it
             // throws if the window was opened with Show.
-            DialogResult = flag;
+            DialogResult = true;
         }
 
         private void cancelButton_Click (object sender, RoutedEventArgs e)

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Linq;
 using PribeDex.Interop.SecViewModel;
 
@@ -9,7 +10,7 @@ namespace PribeDex.Interop
         /// Returns the first Group in collection order whose Name.Value equals name exactly, using
         /// case-sensitive ordinal comparison; returns null when none match.
         /// </summary>
-        public static PribeDex.Interop.SecViewModel.Group FindFirstGroup(this System.Collections.ObjectModel.ObservableCollection<Node> nodes, string name)
+        public static Group FindFirstGroup(this ObservableCollection<Node> nodes, string name)
         {
             // A null, empty or whitespace-only name never matches and returns null.
             if (string.IsNullOrWhiteSpace(name))

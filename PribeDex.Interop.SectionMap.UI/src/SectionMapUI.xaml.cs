@@ -416,12 +416,9 @@ namespace PribeDex.Interop
             if (this.secDb.sections == null) this.secDb.sections = new databaseSections();
             if (this.secDb.sections.section == null) this.secDb.sections.section = new List<section_type>();
 
-            if (importedSecDb != null && importedSecDb.sections != null && importedSecDb.sections.section != null)
+            foreach (var sec in importedSecDb.sections.section)
             {
-                foreach (var sec in importedSecDb.sections.section)
-                {
-                    secDb.sections.section.Add(sec);
-                }
+                secDb.sections.section.Add(sec);
             }
 
             var secDbPath = SectionDbPath();
@@ -609,7 +606,7 @@ namespace PribeDex.Interop
             if (secMap.Pairs.Find(item => item.Foreign.Name == name) != null)
             {
                 // This check also shows a warning as a side effect.
-                System.Windows.MessageBox.Show("The Tekla section has already in list!", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show("The Tekla section has already in list!", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return true;
             }
             return false;
@@ -687,10 +684,10 @@ namespace PribeDex.Interop
                 }
                 iP.SecondName.Value = isModify ? iP.SecondName.Value : secName;
                 iP.EvaluateStatus();
-                var fs = new SectionMap.Section(iP.FirstName.Value, string.Empty);
-                var sndS = new SectionMap.Section(iP.SecondName.Value, iP.SecondGuid);
-                var nP = new SectionMap.Pair(fs, sndS);
-                this.secMap.Pairs.Add(nP);
+                var foreign = new SectionMap.Section(iP.FirstName.Value, string.Empty);
+                var native = new SectionMap.Section(iP.SecondName.Value, iP.SecondGuid);
+                var newPair = new SectionMap.Pair(foreign, native);
+                this.secMap.Pairs.Add(newPair);
                 IsSaved = false;
             }
                        
@@ -699,7 +696,6 @@ namespace PribeDex.Interop
 
         private bool insertTeklaSection(string firstName, string secondName, bool isModify=false)
         {
-            var node = new SecViewModel.Node();
             var iP = new SecViewModel.Pair(this.IsGuidExists);
             // Both names are trimmed, and an empty foreign name is rejected.
             iP.FirstName.Value = firstName.Trim();

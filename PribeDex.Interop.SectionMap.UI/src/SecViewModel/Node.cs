@@ -21,7 +21,7 @@ namespace PribeDex.Interop.SecViewModel
             status.Value = string.Empty;
         }
         public const string StatusNoPair = "nopair";
-        public const string StatusWongPair = "wrongpair";
+        public const string StatusWrongPair = "wrongpair";
         protected Observed<string> status = new Observed<string>();
     }
 }

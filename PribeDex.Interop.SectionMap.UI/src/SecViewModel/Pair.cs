@@ -30,7 +30,7 @@ namespace PribeDex.Interop.SecViewModel
             }
             if (!isGuidExists(SecondGuid))
             {
-                status.Value = StatusWongPair;
+                status.Value = StatusWrongPair;
                 return;
             }
             // An empty status means the partner is chosen and its identifier exists.
