@@ -26,9 +26,9 @@ namespace PribeDex.Tekla
 			{
 				// Enum.GetValues includes Unknown itself, so it is also passed to ConnectVersion;
 				// versions are tried in ascending enum value order.
-				foreach (TeklaStructuresVersions enum_version in Enum.GetValues(typeof(TeklaStructuresVersions)))
+				foreach (TeklaStructuresVersions enumVersion in Enum.GetValues(typeof(TeklaStructuresVersions)))
 				{
-					link = ConnectVersion(enum_version, modelPath);
+					link = ConnectVersion(enumVersion, modelPath);
 					// Returns null when no version connects.
 					if (link != null)
 					{
