@@ -435,14 +435,14 @@ namespace PribeDex.Tekla.StruXmlImport
             double maxZ = tBound.Max.Z.ToMilliMeter();
             double minZ = tBound.Min.Z.ToMilliMeter();
             beam.ContourPointRightBottom.Z = minZ;
-            beam.ContourPointRigthTop.Z = maxZ;
+            beam.ContourPointRightTop.Z = maxZ;
             beam.ContourPointLeftBottom.Z = minZ;
             beam.ContourPointLeftTop.Z = maxZ;
             // The wall height is rounded to a whole millimetre; a wall 2999.6 mm high gets 3000.
-            beam.High = Math.Abs(Convert.ToInt32(maxZ - minZ)).ToString();
+            beam.Height = Math.Abs(Convert.ToInt32(maxZ - minZ)).ToString();
             // The profile becomes "height*thickness", for example "3000*200"; a comma decimal
             // separator is changed to a dot for Tekla.
-            beam.Profile.ProfileString = (beam.High + "*" + beam.MaxThickness.ToString()).Replace(",", ".");
+            beam.Profile.ProfileString = (beam.Height + "*" + beam.MaxThickness.ToString()).Replace(",", ".");
 
             #region Shift Contour List Point to the Correct Position in order to make a valid contour
 
@@ -477,8 +477,8 @@ namespace PribeDex.Tekla.StruXmlImport
             {
                 beam.ContourPointLeftBottom.X = minX;
                 beam.ContourPointLeftBottom.Y = minY;
-                beam.ContourPointRigthTop.X = maxX;
-                beam.ContourPointRigthTop.Y = maxY;
+                beam.ContourPointRightTop.X = maxX;
+                beam.ContourPointRightTop.Y = maxY;
                 // For walls running toward +X the contour starts at the lowest X on the bottom
                 // level; toward -X at the highest.
                 shiftBeamContour(beam.Contour, minZ, (x, y) => x < y);
@@ -487,30 +487,30 @@ namespace PribeDex.Tekla.StruXmlImport
             {
                 beam.ContourPointLeftBottom.X = maxX;
                 beam.ContourPointLeftBottom.Y = minY;
-                beam.ContourPointRigthTop.X = minX;
-                beam.ContourPointRigthTop.Y = maxY;
+                beam.ContourPointRightTop.X = minX;
+                beam.ContourPointRightTop.Y = maxY;
                 shiftBeamContour(beam.Contour, minZ, (x, y) => x > y);
             }
             else if (tempXdiff <= 0 && tempYdiff <= 0)
             {
                 beam.ContourPointLeftBottom.X = maxX;
                 beam.ContourPointLeftBottom.Y = maxY;
-                beam.ContourPointRigthTop.X = minX;
-                beam.ContourPointRigthTop.Y = minY;
+                beam.ContourPointRightTop.X = minX;
+                beam.ContourPointRightTop.Y = minY;
                 shiftBeamContour(beam.Contour, minZ, (x, y) => x > y);
             }
             else if (tempXdiff >= 0 && tempYdiff <= 0)
             {
                 beam.ContourPointLeftBottom.X = minX;
                 beam.ContourPointLeftBottom.Y = maxY;
-                beam.ContourPointRigthTop.X = maxX;
-                beam.ContourPointRigthTop.Y = minY;
+                beam.ContourPointRightTop.X = maxX;
+                beam.ContourPointRightTop.Y = minY;
                 shiftBeamContour(beam.Contour, minZ, (x, y) => x < y);
             }
 
             // The bottom and top points at each end share X and Y and differ only in Z.
-            beam.ContourPointRightBottom.X = beam.ContourPointRigthTop.X;
-            beam.ContourPointRightBottom.Y = beam.ContourPointRigthTop.Y;
+            beam.ContourPointRightBottom.X = beam.ContourPointRightTop.X;
+            beam.ContourPointRightBottom.Y = beam.ContourPointRightTop.Y;
             beam.ContourPointLeftTop.X = beam.ContourPointLeftBottom.X;
             beam.ContourPointLeftTop.Y = beam.ContourPointLeftBottom.Y;
 
@@ -682,7 +682,7 @@ namespace PribeDex.Tekla.StruXmlImport
             // The first cut covers the contour from the start up to the top point, closed through
             // the right end and bottom-left.
             addContourPoint(borderTempPoint01, beam.Contour.Points[idx]);
-            addContourPoint(borderTempPoint01, beam.ContourPointRigthTop);
+            addContourPoint(borderTempPoint01, beam.ContourPointRightTop);
             addContourPoint(borderTempPoint01, beam.ContourPointRightBottom);
             addContourPoint(borderTempPoint01, beam.ContourPointLeftBottom);
             addContourPoint(borderTempPoint01, beam.Contour.Points[0]);

@@ -16,7 +16,7 @@ namespace PribeDex.Tekla {
         IEnumerable<LibraryProfileItem> GetLibraryProfileItems(IRepository repository);
 
         bool CreateOrModifyParts(params Part[] parts);
-        bool CreateGrid(Grid grid, IList<GridPlane> gridPlanes, bool AxesExists);
+        bool CreateGrid(Grid grid, IList<GridPlane> gridPlanes, bool axesExists);
 
         bool DeleteModelObjects(params Identifier[] identifiers);
 

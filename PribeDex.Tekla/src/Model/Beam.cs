@@ -53,10 +53,7 @@ namespace PribeDex.Tekla.Model
 
 
         #region contour accessors
-        /// <summary>
-        /// Name spelled as it stands; it maps to index 2.
-        /// </summary>
-        public ContourPoint ContourPointRigthTop
+        public ContourPoint ContourPointRightTop
         {
             set { ContourPoints[2] = value; }
             get { return ContourPoints[2]; }
@@ -132,9 +129,6 @@ namespace PribeDex.Tekla.Model
         /// </summary>
         static Beam ()
         {
-            Beam.stringToType = null;
-            Beam.typeToString = null;
-
             Beam.stringToType = new Dictionary<string, TypeEnum>() {
                 {"UNKNOWN", TypeEnum.UNKNOWN}
                 ,{"BEAM", TypeEnum.BEAM}
@@ -151,31 +145,31 @@ namespace PribeDex.Tekla.Model
         }
 
         public void SetNameAndDataOptions(
-            string UserObjectName, string UserClassName, string UserPrefixPartName, 
-            string UserPrefixAssemblyName, 
-            string defautlPrefixPartName, string defaultPrefixAssemblyName
+            string userObjectName, string userClassName, string userPrefixPartName, 
+            string userPrefixAssemblyName, 
+            string defaultPrefixPartName, string defaultPrefixAssemblyName
             )
         {
-            string DefaultClassName = "";
+            string defaultClassName = "";
             // For types with no case (footings, UNKNOWN) the default class name stays empty.
             switch (Type)
             {
                 case TypeEnum.BEAM:
-                    DefaultClassName = "BEAM";
+                    defaultClassName = "BEAM";
                     break;
                 case TypeEnum.COLUMN:
-                    DefaultClassName = "COLUMN";
+                    defaultClassName = "COLUMN";
                     break;
                 case TypeEnum.PANEL:
-                    DefaultClassName = "Wall";
+                    defaultClassName = "Wall";
 
                     break;
             }
 
             this.SetNameAndDataOptions(
-                UserObjectName, UserClassName, UserPrefixPartName, 
-                UserPrefixAssemblyName, 
-                DefaultClassName, defautlPrefixPartName, defaultPrefixAssemblyName
+                userObjectName, userClassName, userPrefixPartName, 
+                userPrefixAssemblyName, 
+                defaultClassName, defaultPrefixPartName, defaultPrefixAssemblyName
                 );
         }
 
@@ -363,7 +357,7 @@ namespace PribeDex.Tekla.Model
         /// </summary>
         private bool inContourLine(ContourPoint point) {
             if ((point.XRounded == ContourPointLeftTop.XRounded && point.YRounded == ContourPointLeftTop.YRounded) || 
-                (point.XRounded == ContourPointRigthTop.XRounded && point.YRounded == ContourPointRigthTop.YRounded) || 
+                (point.XRounded == ContourPointRightTop.XRounded && point.YRounded == ContourPointRightTop.YRounded) || 
                 point.ZRounded == ContourPointLeftBottom.ZRounded || 
                 point.ZRounded == ContourPointLeftTop.ZRounded)
             {
@@ -382,14 +376,14 @@ namespace PribeDex.Tekla.Model
         public bool isValidContour1(IList<ContourPoint> cPoints)
         {
             bool isValid = true;
-            bool isFounded = false;
+            bool isFound = false;
             int counter = 0;
 
             // The loop stops on Z alone, so it needs at least one point at the top-right Z.
-            for (counter = 0; cPoints[counter].ZRounded != ContourPointRigthTop.ZRounded; counter++) {
+            for (counter = 0; cPoints[counter].ZRounded != ContourPointRightTop.ZRounded; counter++) {
 
                 if (isEqualCoordinate(cPoints[counter], ContourPointRightBottom)) {
-                    isFounded = true;
+                    isFound = true;
                 }
 
                 if (!inContourLine(cPoints[counter])) {
@@ -398,9 +392,9 @@ namespace PribeDex.Tekla.Model
                 }
             }
 
-            var isLast = isEqualCoordinate(cPoints[counter], ContourPointRigthTop);
+            var isLast = isEqualCoordinate(cPoints[counter], ContourPointRightTop);
 
-            if (isValid && isFounded && isLast) {
+            if (isValid && isFound && isLast) {
                 return false;
             }
 
@@ -414,13 +408,13 @@ namespace PribeDex.Tekla.Model
         public bool isValidContour2(IList<ContourPoint> cPoints)
         {
             bool isValid = true;
-            bool isFounded = false;
+            bool isFound = false;
             int counter = 0;
 
             for (counter = 0; cPoints[counter].ZRounded != ContourPointLeftBottom.ZRounded; counter++) {
 
                 if (isEqualCoordinate(cPoints[counter], ContourPointLeftTop)) {
-                    isFounded = true;
+                    isFound = true;
                 }
 
                 if (!inContourLine(cPoints[counter])) {
@@ -431,7 +425,7 @@ namespace PribeDex.Tekla.Model
 
             var isLast = isEqualCoordinate(cPoints[counter], ContourPointLeftBottom);
 
-            if (isValid && isFounded && isLast) {
+            if (isValid && isFound && isLast) {
                 return false;
             }
 
@@ -439,7 +433,7 @@ namespace PribeDex.Tekla.Model
         }
         #region fields
         double maxThickness;
-        string high;
+        string height;
         Contour contour;
         #endregion
 
@@ -449,10 +443,10 @@ namespace PribeDex.Tekla.Model
             get { return maxThickness; }
         }
 
-        public string High
+        public string Height
         {
-            set { high = value; }
-            get { return high; }
+            set { height = value; }
+            get { return height; }
         }
 
         public Contour Contour

@@ -30,9 +30,6 @@ namespace PribeDex.Tekla.Model
 
         static ContourPlate()
         {
-            ContourPlate.stringToType = null;
-            ContourPlate.typeToString = null;
-
             ContourPlate.stringToType = new Dictionary<string, TypeEnum>() {
                 {"UNKNOWN", TypeEnum.UNKNOWN}
                 ,{"PLATE", TypeEnum.PLATE}
@@ -46,27 +43,27 @@ namespace PribeDex.Tekla.Model
         }
 
         public void SetNameAndDataOptions(
-            string UserObjectName, string ClassName, 
-            string PrefixCastUnit, string PrefixAssembly,
+            string userObjectName, string userClassName, 
+            string userPrefixPartName, string userPrefixAssemblyName,
             string defaultPrefixPartName, string defaultPrefixAssemblyName
             )
         {
-            string DefaultClassName = "";
+            string defaultClassName = "";
             // Types without a case leave the default class name empty.
             switch (this.Type)
             {
                 case TypeEnum.PLATE:
-                    DefaultClassName = "PLATE";
+                    defaultClassName = "PLATE";
                     break;
                 case TypeEnum.SLAB:
-                    DefaultClassName = "SLAB";
+                    defaultClassName = "SLAB";
                     break;
             }
 
             this.SetNameAndDataOptions(
-                UserObjectName, ClassName, PrefixCastUnit,
-                PrefixAssembly,
-                DefaultClassName,
+                userObjectName, userClassName, userPrefixPartName,
+                userPrefixAssemblyName,
+                defaultClassName,
                 defaultPrefixPartName, defaultPrefixAssemblyName
                 );
             

@@ -7,8 +7,8 @@ namespace PribeDex.Tekla.Model
     public class GridPlane : Part
     {
         public static DGuidProp origin  =    new DGuidProp("{3DAE1ECC-1FD5-49C5-85AC-6B9950E4EC79}", "origin");
-        public static DGuidProp axisx =      new DGuidProp("{9C471B90-5B4C-442E-AD27-B0159A4158A6}", "AxisX");
-        public static DGuidProp axisy =      new DGuidProp("{595DE501-A987-4826-BB6C-196C253883FB}", "AxisY");
+        public static DGuidProp axisX =      new DGuidProp("{9C471B90-5B4C-442E-AD27-B0159A4158A6}", "AxisX");
+        public static DGuidProp axisY =      new DGuidProp("{595DE501-A987-4826-BB6C-196C253883FB}", "AxisY");
         public static DGuidProp label =      new DGuidProp("{55DCA528-375A-4BB6-8798-73D498C7914D}", "Label");
         public static DGuidProp isMagnetic = new DGuidProp("{2B43B259-AAC7-4AE8-A69E-45D566F90413}", "IsMagnetic");
 
@@ -28,14 +28,14 @@ namespace PribeDex.Tekla.Model
 
         public Point AxisX
         {
-            set { this[GridPlane.axisx] = value; }
-            get { return new Point(this[GridPlane.axisx]); }
+            set { this[GridPlane.axisX] = value; }
+            get { return new Point(this[GridPlane.axisX]); }
         }
 
         public Point AxisY
         {
-            set { this[GridPlane.axisy] = value; }
-            get { return new Point(this[GridPlane.axisy]); }
+            set { this[GridPlane.axisY] = value; }
+            get { return new Point(this[GridPlane.axisY]); }
         }
 
         public string Label
@@ -97,9 +97,6 @@ namespace PribeDex.Tekla.Model
         /// </summary>
         public override DComparison Compare(DObject other)
         {
-            // The wrapper built here is never used by the comparison.
-            var other2 = new Grid(other);
-
             return base.Compare(other);
         }
 

@@ -32,39 +32,39 @@ namespace PribeDex.Tekla.Model {
         /// <summary>
         /// With putUserDefInpParam set, each null or empty user value falls back to its default,
         /// and an empty class becomes "1". Without it, name and prefixes always take the defaults,
-        /// but Class is taken from UserClassName as given, even when null.
+        /// but Class is taken from userClassName as given, even when null.
         /// </summary>
-        public void SetNameAndDataOptions(string UserObjectName, string UserClassName, string UserPrefixPartName, string UserPrefixAssemblyName, string defaultName, string defaultPrefixPartName, string defaultPrefixAssemblyName) {
+        public void SetNameAndDataOptions(string userObjectName, string userClassName, string userPrefixPartName, string userPrefixAssemblyName, string defaultName, string defaultPrefixPartName, string defaultPrefixAssemblyName) {
             if (putUserDefInpParam) {
                 //Name
-                if (UserObjectName == null || UserObjectName == "") {
+                if (userObjectName == null || userObjectName == "") {
                     Name = defaultName;
                 } else {
-                    Name = UserObjectName;
+                    Name = userObjectName;
                 }
                 //Class
-                if (UserClassName == null || UserClassName == "") {
+                if (userClassName == null || userClassName == "") {
                     Class = "1";
                 } else {
-                    Class = UserClassName;
+                    Class = userClassName;
                 }
                 //PrefixPart
-                if (UserPrefixPartName == null || UserPrefixPartName == "") {
+                if (userPrefixPartName == null || userPrefixPartName == "") {
                     PrefixPart = defaultPrefixPartName;
                 } else {
-                    PrefixPart = UserPrefixPartName;
+                    PrefixPart = userPrefixPartName;
                 }
                 //PrefixAssembly
-                if (UserPrefixAssemblyName == null || UserPrefixAssemblyName == "") {
+                if (userPrefixAssemblyName == null || userPrefixAssemblyName == "") {
                     PrefixAssembly = defaultPrefixAssemblyName;
                 } else {
-                    PrefixAssembly = UserPrefixAssemblyName;
+                    PrefixAssembly = userPrefixAssemblyName;
                 }
             } else {
                 Name = defaultName;
                 PrefixPart = defaultPrefixPartName;
                 PrefixAssembly = defaultPrefixAssemblyName;
-                Class = UserClassName;
+                Class = userClassName;
             }
         }
 
