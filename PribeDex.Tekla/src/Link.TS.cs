@@ -81,11 +81,11 @@ namespace PribeDex.Tekla
             // goes 0, 0.25, 0.5, 0.75. An empty list never enters the loop, so the zero count is
             // never divided by.
             double guidCount = guidList.Count();
-            int guidCoun = 0;
+            int guidIndex = 0;
             CheckModel();
             foreach( var guid in guidList )
             {
-               progr.Ratio = guidCoun++ / guidCount;
+               progr.Ratio = guidIndex++ / guidCount;
                var teklaObject = model.SelectModelObject( new Tek.Identifier( guid ) );
                var part = MakeInterfacePart( teklaObject as TeklaModel.Part, repository );
                if( part != null )
@@ -175,7 +175,7 @@ namespace PribeDex.Tekla
       /// Origin towards its AxisX point, then commits. Returns false on the first failure or on any
       /// exception.
       /// </summary>
-      public bool CreateGrid( Model.Grid grid, IList<Model.GridPlane> gridPlanes, bool AxesExists )
+      public bool CreateGrid( Model.Grid grid, IList<Model.GridPlane> gridPlanes, bool axesExists )
       {
          try
          {
@@ -195,7 +195,7 @@ namespace PribeDex.Tekla
             teklaGrid.ExtensionRightZ = grid.ExtensionRightZ;
             if( !teklaGrid.Insert() )
                return false;
-            if( AxesExists )
+            if( axesExists )
             {
                foreach( var plane in gridPlanes )
                {
@@ -354,9 +354,9 @@ namespace PribeDex.Tekla
          try
          {
             var oldTeklaBooleans = parent.GetBooleans();
-            foreach( TeklaModel.BooleanPart booler in oldTeklaBooleans )
+            foreach( TeklaModel.BooleanPart booleanPart in oldTeklaBooleans )
             {
-               booler.Delete();
+               booleanPart.Delete();
             }
             foreach( var oneBoolean in booleans )
             {
@@ -369,13 +369,13 @@ namespace PribeDex.Tekla
                // call.
                if( teklaPart != null && teklaPart.Insert() )
                {
-                  var booler = new TeklaModel.BooleanPart();
-                  booler.Father = parent;
-                  if( booler.SetOperativePart( teklaPart ) )
+                  var booleanPart = new TeklaModel.BooleanPart();
+                  booleanPart.Father = parent;
+                  if( booleanPart.SetOperativePart( teklaPart ) )
                   {
                      // The operative part is only a temporary tool for the cut: it is deleted in
                      // both branches, after the boolean has been inserted or has failed to insert.
-                     if( !booler.Insert() )
+                     if( !booleanPart.Insert() )
                      {
                         teklaPart.Delete();
                         return false;
@@ -525,7 +525,7 @@ namespace PribeDex.Tekla
       private void Transfer( Model.ContourPlate from, TeklaModel.ContourPlate to )
       {
          Transfer( from as Model.Part, to as TeklaModel.Part );
-         var ctnrCore = new TeklaModel.Contour();
+         var contour = new TeklaModel.Contour();
          foreach( var fromP in from.Contour.Points )
          {
             var toP = new TeklaModel.ContourPoint();
@@ -535,17 +535,17 @@ namespace PribeDex.Tekla
             toP.Chamfer.Type = Transfer( fromP.Chamfer.Type );
             toP.Chamfer.DZ1 = fromP.Chamfer.DZ1;
             toP.Chamfer.DZ2 = fromP.Chamfer.DZ2;
-            ctnrCore.AddContourPoint( toP );
+            contour.AddContourPoint( toP );
          }
-         to.Contour = ctnrCore;
+         to.Contour = contour;
       }
 
       private void Transfer( TeklaModel.ContourPlate from, Model.ContourPlate to )
       {
          Transfer( from as TeklaModel.Part, to as Model.Part );
          to.Type = Transfer( from.Type );
-         var ctnrCore = new Model.Contour( to.Repository );
-         var fromList = new List<Model.ContourPoint>();
+         var contour = new Model.Contour( to.Repository );
+         var toPoints = new List<Model.ContourPoint>();
          foreach( TeklaModel.ContourPoint fromP in from.Contour.ContourPoints )
          {
             var toP = new Model.ContourPoint( to.Repository );
@@ -555,10 +555,10 @@ namespace PribeDex.Tekla
             toP.Chamfer.Type = Transfer( fromP.Chamfer.Type );
             toP.Chamfer.DZ1 = fromP.Chamfer.DZ1;
             toP.Chamfer.DZ2 = fromP.Chamfer.DZ2;
-            fromList.Add( toP );
+            toPoints.Add( toP );
          }
-         ctnrCore.Points = fromList;
-         to.Contour = ctnrCore;
+         contour.Points = toPoints;
+         to.Contour = contour;
       }
 
       private void Transfer( Model.Point from, Geometry.Point to )
