@@ -101,9 +101,9 @@ namespace PribeDex.Tekla.StruXmlImport {
 		}
 
 		/// <summary>
-		/// All four entity kinds share one progress range. With 3 bars and 1 slab, step is 4 and
+		/// All four entity kinds share one progress range. With 3 bars and 1 slab, total is 4 and
 		/// the ratios are 0, 0.25, 0.5 and 0.75. With no entities at all the loops never run, so a
-		/// zero step is never divided by.
+		/// zero total is never divided by.
 		/// </summary>
 		public void UpdateStruXmlData(Database struXmlDb, IProgress progr) {
 			bool corruptEntity = false;
@@ -114,10 +114,10 @@ namespace PribeDex.Tekla.StruXmlImport {
 			IList<Slab> slabs = struXmlDb.Slabs;
 			IList<Axis> axes = struXmlDb.Axes;
 			IList<Storey> storeys = struXmlDb.Storeys;
-			double step = (double)(bars.Count + slabs.Count + axes.Count + storeys.Count);
+			double total = bars.Count + slabs.Count + axes.Count + storeys.Count;
 			int index = 0;
 			foreach (Bar actEntity in bars) {
-				progr.Ratio = index++ / step;
+				progr.Ratio = index++ / total;
 				// Entities without a Guid cannot be matched to a record. They are skipped and
 				// reported once after all loops.
 				if (actEntity.Guid == Guid.Empty) {
@@ -153,7 +153,7 @@ namespace PribeDex.Tekla.StruXmlImport {
 				item.ActualStruXmlMaterial = sxmlMaterial;
 			}
 			foreach (Slab actEntity in slabs) {
-				progr.Ratio = index++ / step;
+				progr.Ratio = index++ / total;
 				if (actEntity.Guid == Guid.Empty) {
 					corruptEntity = true;
 					continue;
@@ -176,7 +176,7 @@ namespace PribeDex.Tekla.StruXmlImport {
 				item.ActualStruXmlMaterial = sxmlMaterial;
 			}
 			foreach (Axis actEntity in axes) {
-				progr.Ratio = index++ / step;
+				progr.Ratio = index++ / total;
 				if (actEntity.Guid == Guid.Empty) {
 					corruptEntity = true;
 					continue;
@@ -191,7 +191,7 @@ namespace PribeDex.Tekla.StruXmlImport {
 			}
 			foreach (Storey actEntity in storeys)
 			{
-				progr.Ratio = index++ / step;
+				progr.Ratio = index++ / total;
 				if (actEntity.Guid == Guid.Empty)
 				{
 					corruptEntity = true;
@@ -228,17 +228,17 @@ namespace PribeDex.Tekla.StruXmlImport {
 			{
 				progr.Evn(updateTeklaData);
 				var items = ItemsHandler.All.Where(i => { return i.Data.TeklaObject.Identifier.Guid != Guid.Empty; }).ToDictionary(i => { return i.Data.TeklaObject.Identifier.Guid; });
-				IEnumerable<ModelObject> msp = link.GetPartsByGuid(new MemoryRepository(), items.Keys.ToArray(), new List<string>() { StringProperties.UserField4.Name }, progr);
-				if (msp == null)
+				IEnumerable<ModelObject> modelObjects = link.GetPartsByGuid(new MemoryRepository(), items.Keys.ToArray(), new List<string>() { StringProperties.UserField4.Name }, progr);
+				if (modelObjects == null)
 				{
 					return false;
 				}
 				// Returned objects that were not requested are ignored.
-				foreach (ModelObject t in msp)
+				foreach (ModelObject modelObject in modelObjects)
 				{
-					if (items.ContainsKey(t.Identifier.Guid))
+					if (items.ContainsKey(modelObject.Identifier.Guid))
 					{
-						items[t.Identifier.Guid].ActualTeklaObject = t;
+						items[modelObject.Identifier.Guid].ActualTeklaObject = modelObject;
 					}
 				}
 				progr.Ratio = 1;

@@ -98,7 +98,7 @@ namespace PribeDex.Tekla.StruXmlImport
             new Guid("{BC0A4580-9DF9-41EB-AFB4-80B71B9A35B8}");
 
         private static readonly Guid noValidAxesForImport = new Guid("{2F88BC4B-E1F0-42B7-8DEA-854A1F953532}");
-        private static readonly Guid AxesImported = new Guid("{837C0713-A841-4E7C-879F-D3E61F62E28B}");
+        private static readonly Guid axesImported = new Guid("{837C0713-A841-4E7C-879F-D3E61F62E28B}");
 
         #endregion
 
@@ -280,8 +280,8 @@ namespace PribeDex.Tekla.StruXmlImport
             // as the slab, so the boolean cut goes through the whole depth.
             for (int i = 1; i < contourList.Count; i++)
             {
-                Contour tHolerContour = ConvertContour(contourList[i]);
-                if (tHolerContour != null)
+                Contour tHoleContour = ConvertContour(contourList[i]);
+                if (tHoleContour != null)
                 {
                     var holeSlab = new ContourPlate(ImportData.Repository);
                     holeSlab.Type = ContourPlate.TypeEnum.PLATE;
@@ -289,7 +289,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     holeSlab.Material.MaterialString = "ANTIMATERIAL";
                     holeSlab.Profile.ProfileString = tProfile;
                     holeSlab.Position = teklaPosition;
-                    holeSlab.Contour = tHolerContour;
+                    holeSlab.Contour = tHoleContour;
                     booleanParts.Add(holeSlab);
                 }
                 // ConvertContour gives null for any contour containing a circle edge, so circular
@@ -310,17 +310,17 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <summary>
         /// Shift a contour point list left by one.
         /// </summary>
-        /// <param name="Contour"></param>
-        private static void shiftLeft(Contour Contour)
+        /// <param name="contour"></param>
+        private static void shiftLeft(Contour contour)
         {
             // The cast assumes Points holds a List<ContourPoint>; any other IList type throws
             // InvalidCastException.
-            var tempList = (List<ContourPoint>)Contour.Points;
+            var tempList = (List<ContourPoint>)contour.Points;
             // Rotating by one keeps the closed polygon the same shape and only changes which point
             // comes first.
             tempList.Add(tempList[0]);
             tempList.RemoveAt(0);
-            Contour.Points = tempList;
+            contour.Points = tempList;
         }
 
         /// <summary>
@@ -349,16 +349,16 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <summary>
         /// Shift a contour point list.
         /// </summary>
-        /// <param name="Contour"></param>
+        /// <param name="contour"></param>
         /// <param name="cornerMinZ"></param>
         /// <param name="f"></param>
-        private void shiftBeamContour(Contour Contour, double cornerMinZ, Func<double, double, bool> f)
+        private void shiftBeamContour(Contour contour, double cornerMinZ, Func<double, double, bool> f)
         {
             // Rotates until the first point is at the lowest Z and at the extreme X of its level;
             // if no point meets both, the loop never ends.
-            while (Contour.Points[0].Z - cornerMinZ > Accy.LenMM || Math.Abs(Contour.Points[0].X - Contour.Points[maxMinXofZMin(Contour.Points, f)].XRounded) > Accy.LenMM)
+            while (contour.Points[0].Z - cornerMinZ > Accy.LenMM || Math.Abs(contour.Points[0].X - contour.Points[maxMinXofZMin(contour.Points, f)].XRounded) > Accy.LenMM)
             {
-                shiftLeft(Contour);
+                shiftLeft(contour);
             }
         }
 
@@ -607,7 +607,7 @@ namespace PribeDex.Tekla.StruXmlImport
         /// <param name="beam"></param>
         private List<Part> MakeContourAndHoles(SlabPart slabPart, Tekla.Model.Beam beam)
         {
-            var povit = new List<Part>();
+            var cutParts = new List<Part>();
 
             // Making the holder contours
 
@@ -646,12 +646,12 @@ namespace PribeDex.Tekla.StruXmlImport
             // Making for each hole (except the surround contour, since it belongs to the other list).
             for (int i = 1; i < slabPart.Contours.Count; i++)
             {
-                Contour holderContour = ConvertContour(slabPart.Contours[i]);
+                Contour holeContour = ConvertContour(slabPart.Contours[i]);
 
                 // Holes are doubled with low plate settings and holes with circles
-                if (holderContour != null)
+                if (holeContour != null)
                 {
-                    povit.Add(MakeHoleSlab(holderContour, beam, middleDepth, widthStr));
+                    cutParts.Add(MakeHoleSlab(holeContour, beam, middleDepth, widthStr));
                 }
 
                 foreach (var edge in slabPart.Contours[i].Edges)
@@ -659,7 +659,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     // Hole is a beam
                     if (edge.Type == Edge.EdgeType.Circle)
                     {
-                        povit.Add(MakeHoleBeam(slabPart.Contours[i], beam, edge));
+                        cutParts.Add(MakeHoleBeam(slabPart.Contours[i], beam, edge));
                     }
                 }
             }
@@ -690,7 +690,7 @@ namespace PribeDex.Tekla.StruXmlImport
             if (beam.isValidContour1(borderTempPoint01))
             {
                 borderContour01.Points = borderTempPoint01;
-                povit.Add(MakeHoleSlab(borderContour01, beam, middleDepth, widthStr));
+                cutParts.Add(MakeHoleSlab(borderContour01, beam, middleDepth, widthStr));
             }
 
 
@@ -715,7 +715,7 @@ namespace PribeDex.Tekla.StruXmlImport
             if (beam.isValidContour2(borderTempPoint02))
             {
                 borderContour02.Points = borderTempPoint02;
-                povit.Add(MakeHoleSlab(borderContour02, beam, middleDepth, widthStr));
+                cutParts.Add(MakeHoleSlab(borderContour02, beam, middleDepth, widthStr));
             }
 
 
@@ -739,7 +739,7 @@ namespace PribeDex.Tekla.StruXmlImport
                 Contour borderContour03 = new Contour(ImportData.Repository);
                 borderContour03.Points = borderTempPoint02;
 
-                povit.Add(MakeHoleSlab(borderContour03, beam, behindDepth, tWidthStr));
+                cutParts.Add(MakeHoleSlab(borderContour03, beam, behindDepth, tWidthStr));
 
                 // Making wall from upper component
                 // insert the backward points.
@@ -753,11 +753,11 @@ namespace PribeDex.Tekla.StruXmlImport
                 Contour borderContour04 = new Contour(ImportData.Repository);
                 borderContour04.Points = borderTempPoint02;
 
-                povit.Add(MakeHoleSlab(borderContour04, beam, frontDepth, tWidthStr));
+                cutParts.Add(MakeHoleSlab(borderContour04, beam, frontDepth, tWidthStr));
             }
-            beam.BooleanParts = povit;
+            beam.BooleanParts = cutParts;
 
-            return povit;
+            return cutParts;
         }
 
         /// <summary>
@@ -783,11 +783,11 @@ namespace PribeDex.Tekla.StruXmlImport
             string tMaterial = null;
             var haveTeklaMaterial = false;
 
-            var myMat = StruXmlDb.GetFormingMaterials(slab.SlabPart.ComplexMaterial);
+            var formingMaterials = StruXmlDb.GetFormingMaterials(slab.SlabPart.ComplexMaterial);
             var materialTypeName = StruXmlDb.GetEffectiveMaterial(slab.SlabPart.ComplexMaterial)?.GetMaterialTypeName();
             // A panel material must have exactly one non-empty forming material; composite
             // materials stop the panel.
-            if (myMat.Count() == 1 && myMat.First() != Guid.Empty)
+            if (formingMaterials.Count() == 1 && formingMaterials.First() != Guid.Empty)
             {
                 tMaterial = options.AutoMaterialMap ? AllMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
                 if (string.IsNullOrWhiteSpace(tMaterial))
@@ -819,13 +819,13 @@ namespace PribeDex.Tekla.StruXmlImport
             // contour and corner points it sets.
             SetBoundingWall(slab.SlabPart, panel);
 
-            var tempOffSet = new Tekla.Model.Offset(ImportData.Repository);
-            tempOffSet.Dx = 0;
-            tempOffSet.Dy = 0;
-            tempOffSet.Dz = 0;
+            var zeroOffset = new Tekla.Model.Offset(ImportData.Repository);
+            zeroOffset.Dx = 0;
+            zeroOffset.Dy = 0;
+            zeroOffset.Dz = 0;
 
-            panel.StartPointOffset = tempOffSet;
-            panel.EndPointOffset = tempOffSet;
+            panel.StartPointOffset = zeroOffset;
+            panel.EndPointOffset = zeroOffset;
 
             // Make contour and holes
             var beamBooleanParts = MakeContourAndHoles(slab.SlabPart, panel);
@@ -990,13 +990,13 @@ namespace PribeDex.Tekla.StruXmlImport
             hole.StartPoint.Y = edge.Points[0].Y.ToMilliMeter() + normalY;
             hole.StartPoint.Z = edge.Points[0].Z.ToMilliMeter();
 
-            var tempOffSet = new Tekla.Model.Offset(ImportData.Repository);
-            tempOffSet.Dx = 0;
-            tempOffSet.Dy = 0;
-            tempOffSet.Dz = 0;
+            var zeroOffset = new Tekla.Model.Offset(ImportData.Repository);
+            zeroOffset.Dx = 0;
+            zeroOffset.Dy = 0;
+            zeroOffset.Dz = 0;
 
-            hole.StartPointOffset = tempOffSet;
-            hole.EndPointOffset = tempOffSet;
+            hole.StartPointOffset = zeroOffset;
+            hole.EndPointOffset = zeroOffset;
 
             hole.EndPoint.X = edge.Points[0].X.ToMilliMeter() + normalX1;
             hole.EndPoint.Y = edge.Points[0].Y.ToMilliMeter() + normalY1;
@@ -1071,13 +1071,13 @@ namespace PribeDex.Tekla.StruXmlImport
             hole.EndPoint.Y = edge.Points[0].Y.ToMilliMeter() + normalY1;
             hole.EndPoint.Z = edge.Points[0].Z.ToMilliMeter() + normalZ1;
 
-            var tempOffSet = new Tekla.Model.Offset(ImportData.Repository);
-            tempOffSet.Dx = 0;
-            tempOffSet.Dy = 0;
-            tempOffSet.Dz = 0;
+            var zeroOffset = new Tekla.Model.Offset(ImportData.Repository);
+            zeroOffset.Dx = 0;
+            zeroOffset.Dy = 0;
+            zeroOffset.Dz = 0;
 
-            hole.StartPointOffset = tempOffSet;
-            hole.EndPointOffset = tempOffSet;
+            hole.StartPointOffset = zeroOffset;
+            hole.EndPointOffset = zeroOffset;
 
 
             hole.Profile.ProfileString = "D" + Convert.ToString(2 * edge.Radius.ToMilliMeter()).Replace(",", ".");
@@ -1200,7 +1200,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     return new Mapping(new MemoryRepository());
                 }
 
-                if ((bool) AutoMaterialMap.Value)
+                if (AutoMaterialMap.Value)
                 {
                     return this.AllMappedMaterial;
                 }
@@ -1230,7 +1230,7 @@ namespace PribeDex.Tekla.StruXmlImport
                     return new Mapping(new MemoryRepository());
                 }
 
-                if ((bool) AutoSectionMap.Value)
+                if (AutoSectionMap.Value)
                 {
                     return this.AllMappedSection;
                 }
@@ -1358,13 +1358,13 @@ namespace PribeDex.Tekla.StruXmlImport
 
             // A project map that exists but cannot be read is copied to a "_CORRUPT_" file, then
             // replaced by an empty map, and false is returned so the caller reports it.
-            var tempMaterialMap = (Mapping)null;
+            Mapping projectMap = null;
 
             if (File.Exists(fileName))
             {
-                tempMaterialMap = Mapping.Load(fileName);
+                projectMap = Mapping.Load(fileName);
 
-                if (tempMaterialMap == null)
+                if (projectMap == null)
                 {
                     try
                     {
@@ -1378,14 +1378,14 @@ namespace PribeDex.Tekla.StruXmlImport
                 }
             }
 
-            if (tempMaterialMap == null)
+            if (projectMap == null)
             {
                 // A missing project file is not an error: the map starts empty and the result
                 // stays true.
-                tempMaterialMap = new Mapping();
+                projectMap = new Mapping();
             }
 
-            maps = tempMaterialMap;
+            maps = projectMap;
             return result;
         }
         #endregion
@@ -1525,9 +1525,9 @@ namespace PribeDex.Tekla.StruXmlImport
             }
 
             // Mapping for material begins here
-            var myMat = StruXmlDb.GetFormingMaterials(barPart.ComplexMaterial);
+            var formingMaterials = StruXmlDb.GetFormingMaterials(barPart.ComplexMaterial);
             var materialTypeName = StruXmlDb.GetEffectiveMaterial(barPart.ComplexMaterial)?.GetMaterialTypeName();
-            if (myMat.Count() == 1 && myMat.First() != Guid.Empty)
+            if (formingMaterials.Count() == 1 && formingMaterials.First() != Guid.Empty)
             {
                 tMaterial = options.AutoMaterialMap ? AllMappedMaterial.Map(materialTypeName) : materialMap.Map(materialTypeName);
                 if (string.IsNullOrWhiteSpace(tMaterial))
@@ -1589,7 +1589,7 @@ namespace PribeDex.Tekla.StruXmlImport
 
             var teklaType = Tekla.Model.Beam.TypeEnum.UNKNOWN;
             var swap = false;
-            int tempRotation;
+            int rotationSign;
             var angleRotation = Tekla.Model.Position.RotationEnum.UNKNOWN;
             MaterialType mType = StruXmlDb.GetEffectiveMaterial(barPart.ComplexMaterial)?.GetMaterialType() ?? MaterialType.Unknown;
 
@@ -1597,18 +1597,18 @@ namespace PribeDex.Tekla.StruXmlImport
             string tClass = "";
             string tPrefix = "";
             string tPrefixAss = "";
-            string tFinnish = "";
-            string tFinnish2 = "";
+            string tDefaultPrefix = "";
+            string tDefaultPrefixAss = "";
 
             switch (bar.Type)
             {
                 case Bar.BeamTypes.Beam:
                 default:
                     teklaType = Tekla.Model.Beam.TypeEnum.BEAM;
-                    tFinnish = "B";
-                    tFinnish2 = "b";
+                    tDefaultPrefix = "B";
+                    tDefaultPrefixAss = "b";
                     angleRotation = Tekla.Model.Position.RotationEnum.TOP;
-                    tempRotation = 1;
+                    rotationSign = 1;
                     // A vertical bar typed as a beam becomes a column only when drawn upward, and
                     // its ends are then swapped.
                     if (isColumn && sP.Z < eP.Z)
@@ -1634,10 +1634,10 @@ namespace PribeDex.Tekla.StruXmlImport
                     break;
                 case Bar.BeamTypes.Column:
                     teklaType = Tekla.Model.Beam.TypeEnum.COLUMN;
-                    tFinnish = "C";
-                    tFinnish2 = "c";
+                    tDefaultPrefix = "C";
+                    tDefaultPrefixAss = "c";
                     angleRotation = Tekla.Model.Position.RotationEnum.BELOW;
-                    tempRotation = -1;
+                    rotationSign = -1;
                     // Columns are made to run downward; one drawn upward has its ends swapped.
                     if (sP.Z > eP.Z)
                     {
@@ -1682,10 +1682,10 @@ namespace PribeDex.Tekla.StruXmlImport
             switch (mType)
             {
                 case MaterialType.Concrete:
-                    teklaMember.SetNameAndDataOptions(tName, tClass, tPrefixAss, "", tFinnish, tFinnish2);
+                    teklaMember.SetNameAndDataOptions(tName, tClass, tPrefixAss, "", tDefaultPrefix, tDefaultPrefixAss);
                     break;
                 case MaterialType.Steel:
-                    teklaMember.SetNameAndDataOptions(tName, tClass, tPrefixAss, tPrefix, tFinnish, tFinnish2);
+                    teklaMember.SetNameAndDataOptions(tName, tClass, tPrefixAss, tPrefix, tDefaultPrefix, tDefaultPrefixAss);
                     break;
                 case MaterialType.Timber:
                     teklaMember.SetNameAndDataOptions("", "2", "A", "P", "", "");
@@ -1706,10 +1706,10 @@ namespace PribeDex.Tekla.StruXmlImport
             {
                 // Columns negate the eccentricities, since they use the BELOW rotation instead of
                 // TOP.
-                yOffS = barPart.Eccentricities.PhysicalEccentricities[1].Y * tempRotation;
-                yOffE = barPart.Eccentricities.PhysicalEccentricities[0].Y * tempRotation;
-                zOffS = barPart.Eccentricities.PhysicalEccentricities[1].Z * tempRotation;
-                zOffE = barPart.Eccentricities.PhysicalEccentricities[0].Z * tempRotation;
+                yOffS = barPart.Eccentricities.PhysicalEccentricities[1].Y * rotationSign;
+                yOffE = barPart.Eccentricities.PhysicalEccentricities[0].Y * rotationSign;
+                zOffS = barPart.Eccentricities.PhysicalEccentricities[1].Z * rotationSign;
+                zOffE = barPart.Eccentricities.PhysicalEccentricities[0].Z * rotationSign;
             }
 
             // The offsets move the member from its neutral axis to the Tekla reference line,
@@ -2746,23 +2746,23 @@ namespace PribeDex.Tekla.StruXmlImport
                 return true;
             }
 
-            var teklabaseGrid = MakeTeklaBaseGrid(axes);
+            var teklaBaseGrid = MakeTeklaBaseGrid(axes);
 
             var gridPlanes = ConvertGridPlane(axes);
 
             string coordZ, labelZ;
             ConvertStoreysData(storeys, out coordZ, out labelZ);
-            teklabaseGrid.CoordinateZ = coordZ;
-            teklabaseGrid.LabelZ = labelZ;
+            teklaBaseGrid.CoordinateZ = coordZ;
+            teklaBaseGrid.LabelZ = labelZ;
             // With no axes the grid is created from the storey levels alone, and CreateGrid is
             // told that through this flag.
-            var isValid = axes.Count() != 0;
+            var axesExist = axes.Count() != 0;
 
-            if (teklabaseGrid != null && gridPlanes != null)
+            if (teklaBaseGrid != null && gridPlanes != null)
             {
-                if (tModel.CreateGrid(teklabaseGrid, gridPlanes, isValid))
+                if (tModel.CreateGrid(teklaBaseGrid, gridPlanes, axesExist))
                 {
-                    progr.Evn(AxesImported);
+                    progr.Evn(axesImported);
                     return true;
                 }
 
@@ -3011,10 +3011,10 @@ namespace PribeDex.Tekla.StruXmlImport
         /// </summary>
         public void LoadDefaultOptions()
         {
-            var tValue = Options.ReadXml(DefaultOptionsFolder());
-            if (tValue == null || !tValue.IsValid)
+            var loadedOptions = Options.ReadXml(DefaultOptionsFolder());
+            if (loadedOptions == null || !loadedOptions.IsValid)
             {
-                tValue = Options.Init();
+                loadedOptions = Options.Init();
                 System.Windows.MessageBox.Show("There is no saved default options!", "Load default options",
                     MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -3023,9 +3023,9 @@ namespace PribeDex.Tekla.StruXmlImport
                 // The loaded defaults are also written to the model data folder, so the model
                 // keeps them from now on.
                 NotifyPropertyChanged("OptionsValid");
-                tValue.PropertyChanged += OptionsPropertyChanged;
-                tValue.WriteXml(ValidatedDataFolder());
-                Options = tValue;
+                loadedOptions.PropertyChanged += OptionsPropertyChanged;
+                loadedOptions.WriteXml(ValidatedDataFolder());
+                Options = loadedOptions;
                 System.Windows.MessageBox.Show("Loaded", "Load default options",
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
@@ -3037,15 +3037,15 @@ namespace PribeDex.Tekla.StruXmlImport
 
             // The model's stored options, or fresh defaults if none are valid, are written as the
             // defaults and become current.
-            var tValue = Options.ReadXml(ValidatedDataFolder());
-            if (tValue == null || !tValue.IsValid)
+            var loadedOptions = Options.ReadXml(ValidatedDataFolder());
+            if (loadedOptions == null || !loadedOptions.IsValid)
             {
-                tValue = Options.Init();
+                loadedOptions = Options.Init();
             }
 
-            tValue.PropertyChanged += OptionsPropertyChanged;
-            tValue.WriteXml(DefaultOptionsFolder());
-            Options = tValue;
+            loadedOptions.PropertyChanged += OptionsPropertyChanged;
+            loadedOptions.WriteXml(DefaultOptionsFolder());
+            Options = loadedOptions;
             System.Windows.MessageBox.Show("Saved", "Save as default options",
                 MessageBoxButton.OK, MessageBoxImage.Information);
         }
@@ -3056,15 +3056,15 @@ namespace PribeDex.Tekla.StruXmlImport
         /// </summary>
         public void SetUpOptions()
         {
-            var tValue = Options.ReadXml(ValidatedDataFolder());
-            if (tValue == null || !tValue.IsValid)
+            var loadedOptions = Options.ReadXml(ValidatedDataFolder());
+            if (loadedOptions == null || !loadedOptions.IsValid)
             {
                 // go for deactivated defaults
-                tValue = Options.Init();
+                loadedOptions = Options.Init();
             }
 
-            tValue.PropertyChanged += OptionsPropertyChanged;
-            Options = tValue;
+            loadedOptions.PropertyChanged += OptionsPropertyChanged;
+            Options = loadedOptions;
         }
 
         /// <summary>

@@ -29,18 +29,18 @@ namespace PribeDex.Tekla.StruXmlImport
         {
             // Loading the XML file takes the first 70% of the overall progress range, and
             // processing the database takes the remaining 30%.
-            var textureProgress = new SubProgress(progress, 0, 0.7);
+            var subProgress = new SubProgress(progress, 0, 0.7);
             StruXmlData result = new StruXmlData();
-            if (!result.LoadXmlFile(fileName, textureProgress) )
+            if (!result.LoadXmlFile(fileName, subProgress) )
                 return null;
 
-            textureProgress = new SubProgress(progress, 0.7, 1);
-            var d = result.GetProperties(Guid.Empty, databaseProp);
+            subProgress = new SubProgress(progress, 0.7, 1);
+            var databases = result.GetProperties(Guid.Empty, databaseProp);
             // Zero or several "database" properties on the root count as malformed, so the method
             // returns null rather than picking one.
-            if (d.Count() != 1)
+            if (databases.Count() != 1)
                     return  null;          
-            result.database = Database.ProcessLoadedDatabase(new DObject(d.First(), result), textureProgress);
+            result.database = Database.ProcessLoadedDatabase(new DObject(databases.First(), result), subProgress);
             return result;
         }
     }
