@@ -475,9 +475,9 @@ namespace PribeDex.Tekla.StruXmlImport
     {
       if ((e.KeyStates & KeyStates.Toggled) > 0)
       {
-        bool SHIFT = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
-        bool CTRL = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
-        if (e.Key == Key.D && SHIFT && CTRL)
+        bool shift = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
+        bool ctrl = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
+        if (e.Key == Key.D && shift && ctrl)
         {
           if (importDataView.PropertyControlColumnVisibility == Visibility.Collapsed)
             importDataView.PropertyControlColumnVisibility = Visibility.Visible;

@@ -285,7 +285,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
 				Task.Factory.StartNew ( () =>
 				{
-					UpdateViewSatus ();
+					UpdateViewStatus ();
 					manager.InProgress = false;
 					manager.IsMapChanged = false;
 				});
@@ -297,7 +297,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 		/// 0 when finished. With no items the loop body never runs, so the division by a zero count
 		/// never happens.
 		/// </summary>
-		void UpdateViewSatus ()
+		void UpdateViewStatus ()
 		{
 			double cnt = itemViews.Count;
 			int i = 0;

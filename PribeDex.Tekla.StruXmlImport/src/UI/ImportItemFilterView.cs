@@ -98,7 +98,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
         /// </summary>
         public ImportItemFilter AddToRelevant(ImportItemView view)
         {
-            int prenum = this.Number;
+            int previousNumber = this.Number;
             var subtree = new List<ImportItemFilterView>();
             AddTo(subtree);
             var wereChecked = subtree.FindAll(f => f.IsChecked == true);
@@ -118,7 +118,7 @@ namespace PribeDex.Tekla.StruXmlImport.UI
             }
 
             // A primary filter is checked automatically when it gets its first view.
-            if (this.Number > 0 && prenum == 0 && Filter.IsPrimary)
+            if (this.Number > 0 && previousNumber == 0 && Filter.IsPrimary)
             {
                 this.IsChecked = true;
             }

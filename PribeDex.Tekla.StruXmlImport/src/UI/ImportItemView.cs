@@ -430,19 +430,19 @@ namespace PribeDex.Tekla.StruXmlImport.UI
     {
       get
       {
-        string tt = null;
-        string seperator = string.Empty;
+        string toolTip = null;
+        string separator = string.Empty;
         if (Problems != null)
         {
           foreach (var problem in Problems)
           {
             // Joins the problems with newlines. With no problems this returns null rather than an
             // empty string.
-            tt = string.Format("{0}{1}{2}", tt, seperator, problem);
-            seperator = "\n";
+            toolTip = string.Format("{0}{1}{2}", toolTip, separator, problem);
+            separator = "\n";
           }
         }
-        return tt;
+        return toolTip;
       }
     }
 
@@ -592,12 +592,12 @@ namespace PribeDex.Tekla.StruXmlImport.UI
 
       string tag = string.Empty;
       string name = string.Empty;
-      string pro = string.Empty;
+      string profile = string.Empty;
       string mat = string.Empty;
-      string materialS = string.Empty;
-      string proS = string.Empty;
-      string nameS = string.Empty;
-      string tagS = string.Empty;
+      string materialStatus = string.Empty;
+      string profileStatus = string.Empty;
+      string nameStatus = string.Empty;
+      string tagStatus = string.Empty;
       // With no valid object, every field stays empty except the tag, which shows "-".
       if (obj == null || !obj.IsValid)
       {
@@ -617,24 +617,24 @@ namespace PribeDex.Tekla.StruXmlImport.UI
         comparison.Remove(Part.profile);
         
         mat = string.Format("[{0}]", part.Material.MaterialString);
-        pro = string.Format("[{0}]", part.Profile.ProfileString);
+        profile = string.Format("[{0}]", part.Profile.ProfileString);
 
         name = string.Format("'{0}'", part.Name);
         
-        materialS = matChange.ToString();
-        proS =  profileChange.ToString();
+        materialStatus = matChange.ToString();
+        profileStatus =  profileChange.ToString();
         // The name status is always reported as Match on the Tekla side.
-        nameS = DChangeValue.Match.ToString();
-        tagS =  comparison.Result.ToString();
+        nameStatus = DChangeValue.Match.ToString();
+        tagStatus =  comparison.Result.ToString();
       }
       TeklaTag = tag;
-      TeklaTagStatus = tagS;
+      TeklaTagStatus = tagStatus;
       TeklaName = name;
-      TeklaNameStatus = nameS;
-      TeklaProfile = pro;
-      TeklaProfileStatus = proS;
+      TeklaNameStatus = nameStatus;
+      TeklaProfile = profile;
+      TeklaProfileStatus = profileStatus;
       TeklaMaterial = mat;
-      TeklaMaterialStatus = materialS;
+      TeklaMaterialStatus = materialStatus;
 
       NotifyPropertyChanged("TeklaTag");
       NotifyPropertyChanged("TeklaTagStatus");
