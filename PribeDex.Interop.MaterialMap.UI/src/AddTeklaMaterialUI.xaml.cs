@@ -25,13 +25,12 @@ namespace PribeDex.Interop
         private void okButton_Click(object sender, RoutedEventArgs e)
         {
             // A blank Tekla name is refused and the dialog stays open for a new name.
-            bool valid = teklaMaterialName.Text.Trim() != "";
-            if (!valid)
+            if (teklaMaterialName.Text.Trim() == "")
             {
                 MessageBox.Show("Invalid Tekla material name!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
-            DialogResult = valid;
+            DialogResult = true;
         }
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)
